@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ReviewStoreScript : MonoBehaviour {
+
+	public void OnYes(){
+		SoundManager.Instance.PlaySE(define.SoundOpenMenu,1.0f);
+		Application.OpenURL("market://details?id=com.example.playroom");
+		Destroy(this.gameObject);
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UniRx;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class SaveTutorialScript : MonoBehaviour {
+
+	void Start () {
+
+		GameData.Instance.CanTouchFlg = false;
+		GameData.Instance.CanPushUIFlg = false;
+
+	}
+	
+	public void DestroyPrefab(){
+		SoundManager.Instance.PlaySE(define.SoundMenuCommon,1.0f);
+		GameData.Instance.CanTouchFlg = true;
+		GameData.Instance.CanPushUIFlg = true;
+		Destroy(this.gameObject);
+	}
+	
+}
