@@ -66,7 +66,7 @@ public class SoundManager : MonoBehaviour
 	}
 
     // 部屋BGMの再生(引数1:オーディオ名、データがないとき"stop"）, 引数２：ボリューム)
-    public void PlayRoomBGM(string bgmName, float vol)
+    public void PlayRoomBGM(string bgmName, float vol = 1.0f)
     {
         // Unknown names are rejected up front, but an empty name and "stop" pass through as
         // commands.
@@ -130,7 +130,7 @@ public class SoundManager : MonoBehaviour
     }
 
     // SEの再生
-    public void PlaySE(string seName, float vol)
+    public void PlaySE(string seName, float vol = 1.0f)
     {
         // The volume is set before the name check, so it changes even when the clip is missing or
         // effects are turned off.
@@ -151,7 +151,7 @@ public class SoundManager : MonoBehaviour
     }
 
     // BGMの再生(UIで使用するBGM)
-    public void PlayBGM(string bgmName, float vol)
+    public void PlayBGM(string bgmName, float vol = 1.0f)
     {
         // Uses the same commands as PlayRoomBGM, plus "null", which clears the clip just like an
         // empty name does.

@@ -1,0 +1,17 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class EventData : ScriptableObject
+{
+	public List<Param> list = new List<Param>();
+
+	[System.Serializable]
+	public class Param
+	{
+		public string name;
+		public int no;
+		public string kind;
+		public string content;
+		public string other;
+	}
+}
