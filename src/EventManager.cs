@@ -64,6 +64,7 @@ public class EventManager : MonoBehaviour
                 PlayRoomSound();
             });
 
+        GetComponent<RandomSoundManager>().InitSetting();
         CreateTouchObject();
         DisplayFadeInAnim();
 		DisplayRoomName();

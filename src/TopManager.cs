@@ -15,6 +15,7 @@ public class TopManager : MonoBehaviour
 			FadeOut();
 		});
 		DispLoading();
+		SetGameCeenter();
     }
 
     private void DispLoading() {

@@ -60,6 +60,7 @@ public class UIManager : MonoBehaviour {
         }
         DisplayFooter();
         ItemFooter.SetActive(true);
+        SetSaveBtn();
     }
 
     private void LocalizeMenuIcon() {

@@ -134,6 +134,8 @@ namespace UnityEngine
                     var pc = new UI.PersistentCall(call.Substring(colon + 1));
                     ev.persistentCalls.Add(pc);
                     fixups.Add(resolve => pc.target = resolve(path) ?? throw new InvalidDataException("No object " + path));
+                    Type argType = pc.argument == null ? null : pc.Method(FindType(pc.typeName)).GetParameters()[0].ParameterType;
+                    if (argType != null && IsSceneReference(argType)) fixups.Add(resolve => pc.argumentObject = (Object)Reference(argType, pc.argument, resolve));
                 }
                 return;
             }

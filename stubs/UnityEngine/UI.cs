@@ -59,6 +59,7 @@ namespace UnityEngine.UI
         public string typeName;
         public string methodName;
         public string argument;
+        public Object argumentObject;
 
         public PersistentCall(string spec)
         {
@@ -70,13 +71,20 @@ namespace UnityEngine.UI
             methodName = head.Substring(dot + 1);
         }
 
+        internal MethodInfo Method(System.Type type)
+        {
+            return type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .First(x => x.Name == methodName && x.GetParameters().Length == (argument == null ? 0 : 1));
+        }
+
         public void Invoke()
         {
             Component c = target.GetComponent(Layout.FindType(typeName));
             if (c == null) { Debug.LogError("No " + typeName + " on " + target.name); return; }
-            MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .First(x => x.Name == methodName && x.GetParameters().Length == (argument == null ? 0 : 1));
-            object[] args = argument == null ? new object[0] : new[] { Layout.Parse(m.GetParameters()[0].ParameterType, argument) };
+            MethodInfo m = Method(c.GetType());
+            object[] args = argument == null ? new object[0]
+                : argumentObject != null ? new object[] { argumentObject }
+                : new[] { Layout.Parse(m.GetParameters()[0].ParameterType, argument) };
             Engine.Call(c, m, args);
         }
     }

@@ -1,0 +1,42 @@
+/*
+ * Test helper: plays the game through the host's command runner from scene Black, with its own
+ * save folder, and keeps every line the host prints.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Session
+{
+    public readonly List<string> Lines = new List<string>();
+    public readonly string SaveFolder;
+    private readonly GameHost host;
+
+    public Session(string saveFolder = null)
+    {
+        SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        host = new GameHost(SaveFolder, Lines.Add);
+    }
+
+    /// <summary>Runs commands, one a line; returns what they printed.</summary>
+    public string Play(string commands)
+    {
+        int from = Lines.Count;
+        foreach (string line in commands.Split('\n')) host.Run(line);
+        return string.Join("\n", Lines.Skip(from));
+    }
+
+    /// <summary>A fresh game at its title: scene Black, then the title panel.</summary>
+    public static Session AtTitle(string saveFolder = null)
+    {
+        var s = new Session(saveFolder);
+        s.Play("wait 4");
+        return s;
+    }
+
+    public IEnumerable<string> Errors { get { return Lines.Where(l => l.StartsWith("error:")); } }
+}
