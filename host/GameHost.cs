@@ -19,8 +19,10 @@ public class GameHost
     public GameHost(string saveFolder, Action<string> output)
     {
         this.output = output;
-        Engine.Output = output;
+        // The previous world's teardown is not part of this play.
+        Engine.Output = null;
         Engine.Reset();
+        Engine.Output = output;
         IT_Gesture.Init();
         Application.persistentDataPath = saveFolder;
         Engine.LoadSceneNow("Black");

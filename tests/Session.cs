@@ -38,5 +38,5 @@ public sealed class Session
         return s;
     }
 
-    public IEnumerable<string> Errors { get { return Lines.Where(l => l.StartsWith("error:")); } }
+    public IEnumerable<string> Errors { get { return Lines.Where(l => l.StartsWith("error:")).ToList(); } }
 }
