@@ -38,5 +38,19 @@ public sealed class Session
         return s;
     }
 
+    /// <summary>A new game after its opening, in the alley.</summary>
+    public static Session NewGame()
+    {
+        var s = AtTitle();
+        s.Play("tap UICanvas/TitlePrefab/Other/BtnGroup/NewGame\ntap UICanvas/TitlePrefab/NewGamePop/YES\nwait 6\n" +
+               "tap SpecialCanvas/PREFAB_OPENING/Next\nwait 2\ntap SpecialCanvas/PREFAB_OPENING/Skip\nwait 2");
+        return s;
+    }
+
+    public const string Alley = "PanoramaView/TOUCH_ALLEY_1/";
+
+    /// <summary>Walks through a door and waits for the next room.</summary>
+    public string Door(string path) { return Play("tap " + path + "\nwait 3"); }
+
     public IEnumerable<string> Errors { get { return Lines.Where(l => l.StartsWith("error:")).ToList(); } }
 }

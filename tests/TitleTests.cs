@@ -6,14 +6,6 @@ public class TitleTests
 {
     const string Btn = "UICanvas/TitlePrefab/Other/BtnGroup/";
 
-    // New game, the opening to its end: the first event runs once and sets FLG_VIEW_OP.
-    static Session AfterOpening()
-    {
-        var s = Session.AtTitle();
-        s.Play("tap " + Btn + "NewGame\ntap UICanvas/TitlePrefab/NewGamePop/YES\nwait 6\ntap SpecialCanvas/PREFAB_OPENING/Next\nwait 2\ntap SpecialCanvas/PREFAB_OPENING/Skip\nwait 2");
-        return s;
-    }
-
     [Fact]
     public void StartShowsTheTitleWithItsMusic()
     {
@@ -60,7 +52,7 @@ public class TitleTests
     [Fact]
     public void ContinueResumesTheSavedSceneWithItsHeader()
     {
-        var first = AfterOpening();
+        var first = Session.NewGame();
         var s = Session.AtTitle(first.SaveFolder);
         Assert.DoesNotContain("Start off", s.Play("show UICanvas/TitlePrefab"));
         s.Play("tap " + Btn + "Start\nwait 3");
@@ -87,7 +79,7 @@ public class TitleTests
     [Fact]
     public void PaidSaveAndLoadRestoreTheSlot()
     {
-        var s = AfterOpening();
+        var s = Session.NewGame();
         GameData.Instance.IsPurchaseAds = true;
         s.Play("tap UICanvas/Header/Config\ntap UICanvas/ConfigPop/BackTitle\ntap UICanvas/ConfigPop/TopPop/YES\nwait 6");
         s.Play("tap " + Btn + "Load\ntap UICanvas/TitlePrefab/SavedataLoadPop/YES");
@@ -142,7 +134,7 @@ public class TitleTests
         s.Play("tap UICanvas/TitlePrefab/ConfigPop/Close");
         Assert.DoesNotContain("ConfigPop", s.Play("show UICanvas"));
 
-        var g = AfterOpening();
+        var g = Session.NewGame();
         g.Play("tap UICanvas/Header/Config\ntap UICanvas/ConfigPop/BackTitle\ntap UICanvas/ConfigPop/TopPop/NO");
         Assert.Contains("ConfigPop", g.Play("show UICanvas"));
         g.Play("tap UICanvas/ConfigPop/Close");
