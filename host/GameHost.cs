@@ -42,7 +42,7 @@ public class GameHost
                 Engine.Run(Number(words[1]));
                 break;
             case "tap":
-                Tap(string.Join(" ", words.Skip(1)));
+                Tap(string.Join(" ", words.Skip(1)).TrimEnd('/'));
                 Engine.Step();
                 break;
             case "touch":
@@ -56,7 +56,7 @@ public class GameHost
                 Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]));
                 break;
             case "show":
-                Show(words.Length > 1 ? string.Join(" ", words.Skip(1)) : null);
+                Show(words.Length > 1 ? string.Join(" ", words.Skip(1)).TrimEnd('/') : null);
                 Engine.Step();
                 break;
             default:

@@ -19,7 +19,7 @@ public sealed class Session
     public Session(string saveFolder = null)
     {
         SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        host = new GameHost(SaveFolder, Lines.Add);
+        host = new GameHost(SaveFolder, l => { Lines.Add(l); if (System.Environment.GetEnvironmentVariable("GAME_ECHO") != null) System.Console.WriteLine(l); });
     }
 
     /// <summary>Runs commands, one a line; returns what they printed.</summary>
