@@ -65,6 +65,7 @@ public class EventManager : MonoBehaviour
             });
 
         GetComponent<RandomSoundManager>().InitSetting();
+        GetComponent<RandomSoundManager>().InitSetting();
         CreateTouchObject();
         DisplayFadeInAnim();
 		DisplayRoomName();

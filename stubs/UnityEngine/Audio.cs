@@ -109,7 +109,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public void Play() { Engine.Print("particles: " + transform.position); }
-        public void Emit(int count) { Engine.Print("particles: " + transform.position); }
+        public void Emit(int count) { }
         public void Simulate(float t, bool withChildren, bool restart) { }
         public void Stop() { }
     }
