@@ -39,7 +39,7 @@ namespace UnityEngine
         /// <summary>Empties the world: a fresh start for a run or a test.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in roots.ToList()) DestroyNow(go);
+            DestroyTrees(roots.ToList());
             roots.Clear();
             kept.Clear();
             pendingStarts.Clear();
@@ -232,19 +232,7 @@ namespace UnityEngine
             if (obj.destroyed) return;
             if (obj is GameObject go)
             {
-                if (go.activeInHierarchy) Deactivate(go);
-                foreach (GameObject g in Subtree(go).Reverse().ToList())
-                {
-                    foreach (Component c in g.components.ToList())
-                    {
-                        if (c is MonoBehaviour mb && g.awoken) Invoke(mb, "OnDestroy");
-                        c.destroyed = true;
-                    }
-                    g.destroyed = true;
-                }
-                if (go.transform.parentT != null) go.transform.parentT.children.Remove(go.transform);
-                roots.Remove(go);
-                kept.Remove(go);
+                DestroyTrees(new List<GameObject> { go });
             }
             else if (obj is Component c)
             {
@@ -263,15 +251,50 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Tears down whole trees together, as a scene unload does: every OnDisable, then every
+        /// OnDestroy while the other objects can still be found, then all are gone.
+        /// </summary>
+        private static void DestroyTrees(List<GameObject> trees)
+        {
+            List<GameObject> all = trees.Where(t => !t.destroyed).SelectMany(t => Subtree(t).Reverse()).ToList();
+            foreach (GameObject g in all.Where(x => x.activeInHierarchy && x.awoken).ToList())
+            {
+                foreach (Component c in g.components.ToList())
+                {
+                    if (c is MonoBehaviour mb)
+                    {
+                        if (mb.enabled && !c.destroyed) Invoke(mb, "OnDisable");
+                        StopCoroutines(mb);
+                    }
+                }
+            }
+            foreach (GameObject g in all.Where(x => x.awoken).ToList())
+            {
+                foreach (Component c in g.components.ToList())
+                {
+                    if (c is MonoBehaviour mb && !c.destroyed) Invoke(mb, "OnDestroy");
+                }
+            }
+            foreach (GameObject t in trees)
+            {
+                foreach (GameObject g in Subtree(t).ToList())
+                {
+                    foreach (Component c in g.components) c.destroyed = true;
+                    g.destroyed = true;
+                }
+                if (t.transform.parentT != null) t.transform.parentT.children.Remove(t.transform);
+                roots.Remove(t);
+                kept.Remove(t);
+            }
+        }
+
         // ---- scenes ----
 
         /// <summary>Builds a scene layout: every root not kept by DontDestroyOnLoad goes first.</summary>
         public static void LoadSceneNow(string sceneName)
         {
-            foreach (GameObject root in Roots())
-            {
-                if (!kept.Contains(root)) DestroyNow(root);
-            }
+            DestroyTrees(Roots().Where(r => !kept.Contains(r)).ToList());
             SceneName = sceneName;
             Layout.BuildScene(sceneName);
         }
