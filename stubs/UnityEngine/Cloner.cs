@@ -81,10 +81,24 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+                    // As the engine does, only serialized fields are copied: public or [SerializeField],
+                    // of a type it serializes; the rest keep what the new object's constructor gave them.
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    if (!Serializable(f.FieldType)) continue;
                     yield return f;
                 }
             }
+        }
+
+        private static bool Serializable(Type t)
+        {
+            if (t.IsArray) return Serializable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract && !typeof(Object).IsAssignableFrom(t)) return false;
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsGenericType) return false;
+            return t.IsValueType ? t.Namespace == "UnityEngine" || t.IsSerializable : t.IsSerializable;
         }
 
         private static void CopyFields(object from, object to, Dictionary<object, object> map)

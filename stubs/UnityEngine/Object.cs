@@ -124,11 +124,14 @@ namespace UnityEngine
         {
             if (name.Contains("/"))
             {
-                string[] parts = name.Split('/');
-                foreach (GameObject root in Engine.Roots())
+                // A path from "/" starts at a root; any other path may start from a child.
+                bool fromRoot = name.StartsWith("/");
+                string[] parts = name.TrimStart('/').Split('/');
+                IEnumerable<GameObject> starts = fromRoot ? Engine.Roots() : Engine.AllLiveObjects();
+                foreach (GameObject start in starts.ToList())
                 {
-                    if (!root.activeInHierarchy || root.name != parts[0]) continue;
-                    Transform found = root.transform.Find(string.Join("/", parts.Skip(1)));
+                    if (!start.activeInHierarchy || start.name != parts[0]) continue;
+                    Transform found = start.transform.Find(string.Join("/", parts.Skip(1)));
                     if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
                 }
                 return null;
