@@ -145,6 +145,17 @@ public class TitleTests
     }
 
     [Fact]
+    public void AchievementsUnlockedInPlayShowFromTheTitle()
+    {
+        var s = Session.NewGame();
+        s.Door(Session.Alley + "EVENT_ALLEY_TO_PARK");
+        Assert.Contains("achievement: 1", s.Play("tap PanoramaView/TOUCH_PARK_1/EVENT_PARK_BIRD\nwait 7"));
+        s.Play("tap UICanvas/Header/Config\ntap UICanvas/ConfigPop/BackTitle\ntap UICanvas/ConfigPop/TopPop/YES\nwait 6");
+        Assert.Contains("achievements shown: 1", s.Play("tap " + Btn + "Achievement"));
+        Assert.Empty(s.Errors);
+    }
+
+    [Fact]
     public void ShareAndLinksOpenTheirPages()
     {
         var s = Session.AtTitle();
@@ -153,10 +164,9 @@ public class TitleTests
         Assert.Contains("url: http://twitter.com/intent/tweet?text=", shared);
         Assert.Contains("analytics: share Line", shared);
         Assert.Contains("line: ", shared);
-        string links = s.Play("tap UICanvas/TitlePrefab/SNSPop/Close\ntap " + Btn + "Portal\ntap " + Btn + "Promo\ntap " + Btn + "Achievement");
+        string links = s.Play("tap UICanvas/TitlePrefab/SNSPop/Close\ntap " + Btn + "Portal\ntap " + Btn + "Promo");
         Assert.Contains("url: https://studio.example/portal/public/index/?from=cat", links);
         Assert.Contains("url: https://twitter.com/studio_example", links);
-        Assert.Contains("achievements shown:", links);
         string hints = s.Play("tap " + Btn + "Load\ntap UICanvas/TitlePrefab/NotPurchaseSavePop/Shop\ntap UICanvas/HintPop/List/TipsEnglish\ntap UICanvas/HintPop/List/Mail");
         Assert.Contains("url: http://hints.example/hints/public/index/index.php", hints);
         Assert.Contains("url: mailto:support%40contact.example", hints);
