@@ -4,16 +4,8 @@ using Xunit;
 
 public class FrameTests
 {
-    const string W = "PanoramaView/TOUCH_WAREHOUSE_1/";
+    const string W = Session.Warehouse;
     const string X = "PanoramaView/TOUCH_EXHIBITIONII_1/";
-
-    static Session InWarehouse()
-    {
-        var s = Session.NewGame();
-        s.Door(Session.Alley + "EVENT_ALLEY_TO_WAREHOUSE");
-        s.Play("tap SpecialCanvas/PREFAB_OP_SKIP/Skip\nwait 3");
-        return s;
-    }
 
     static string Visit(Session s, string room, string commands)
     {
@@ -39,7 +31,7 @@ public class FrameTests
 
     static Session WithBarAndPictures()
     {
-        var s = InWarehouse();
+        var s = Session.InWarehouse();
         s.Play("tap " + W + "EVENT_WAREHOUSE_SHELF\nwait 7");
         Visit(s, "CRUCIFIXION", "tap PanoramaView/TOUCH_CRUCIFIXION_1/EVENT_CRUCIFIXION_THUNDER\nwait 7");
         s.Door(W + "EVENT_WAREHOUSE_TO_EXHIBITIONII");
@@ -122,7 +114,7 @@ public class FrameTests
     [Fact]
     public void RoomEventsOfThePlayroomSide()
     {
-        var s = InWarehouse();
+        var s = Session.InWarehouse();
         s.Play("tap " + W + "EVENT_WAREHOUSE_SHELF\nwait 7");
         string playroom = Visit(s, "PLAYROOM", "tap PanoramaView/TOUCH_PLAYROOM_1/EVENT_PLAYROOM_PICTURE\nshow UICanvas/Msg\nwait 4\n" +
                                                 "tap PanoramaView/TOUCH_PLAYROOM_1/EVENT_PLAYROOM_DOLL\nwait 4");

@@ -133,9 +133,7 @@ public class GameMenuTests
     [Fact]
     public void RoomsPlayAmbientSoundsWhenTouchIsFree()
     {
-        var s = Session.NewGame();
-        s.Door(A + "EVENT_ALLEY_TO_WAREHOUSE");
-        s.Play("tap SpecialCanvas/PREFAB_OP_SKIP/Skip\nwait 3");
+        var s = Session.InWarehouse();
         s.Door("PanoramaView/TOUCH_WAREHOUSE_1/EVENT_WAREHOUSE_TO_PLAYROOM");
         string heard = s.Play("wait 61");
         Assert.True(heard.Contains("sound: 303") || heard.Contains("sound: 310"), heard);

@@ -26,9 +26,7 @@ public class GameTests
     [Fact]
     public void AFastTurnInTheExhibitionMayBringTheHand()
     {
-        var s = Session.NewGame();
-        s.Door(A + "EVENT_ALLEY_TO_WAREHOUSE");
-        s.Play("tap SpecialCanvas/PREFAB_OP_SKIP/Skip\nwait 3");
+        var s = Session.InWarehouse();
         s.Door("PanoramaView/TOUCH_WAREHOUSE_1/EVENT_WAREHOUSE_TO_EXHIBITIONI");
         bool hand = false;
         for (int i = 0; i < 60 && !hand; i++)

@@ -4,20 +4,12 @@ using Xunit;
 
 public class PlayroomSideTests
 {
-    const string W = "PanoramaView/TOUCH_WAREHOUSE_1/";
+    const string W = Session.Warehouse;
     const string X = "PanoramaView/TOUCH_EXHIBITIONII_1/";
-
-    static Session InWarehouse()
-    {
-        var s = Session.NewGame();
-        s.Door(Session.Alley + "EVENT_ALLEY_TO_WAREHOUSE");
-        s.Play("tap SpecialCanvas/PREFAB_OP_SKIP/Skip\nwait 3");
-        return s;
-    }
 
     static Session In(string room)
     {
-        var s = InWarehouse();
+        var s = Session.InWarehouse();
         s.Door(W + "EVENT_WAREHOUSE_TO_" + room);
         return s;
     }

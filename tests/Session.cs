@@ -48,6 +48,22 @@ public sealed class Session
     }
 
     public const string Alley = "PanoramaView/TOUCH_ALLEY_1/";
+    public const string Warehouse = "PanoramaView/TOUCH_WAREHOUSE_1/";
+
+    /// <summary>A new game walked to the warehouse, its opening skipped.</summary>
+    public static Session InWarehouse()
+    {
+        var s = NewGame();
+        s.Door(Alley + "EVENT_ALLEY_TO_WAREHOUSE");
+        s.Play("tap SpecialCanvas/PREFAB_OP_SKIP/Skip\nwait 3");
+        return s;
+    }
+
+    /// <summary>Back to the title through the header's config.</summary>
+    public void BackToTitle()
+    {
+        Play("tap UICanvas/Header/Config\ntap UICanvas/ConfigPop/BackTitle\ntap UICanvas/ConfigPop/TopPop/YES\nwait 6");
+    }
 
     /// <summary>Walks through a door and waits for the next room.</summary>
     public string Door(string path) { return Play("tap " + path + "\nwait 3"); }

@@ -81,7 +81,7 @@ public class TitleTests
     {
         var s = Session.NewGame();
         GameData.Instance.IsPurchaseAds = true;
-        s.Play("tap UICanvas/Header/Config\ntap UICanvas/ConfigPop/BackTitle\ntap UICanvas/ConfigPop/TopPop/YES\nwait 6");
+        s.BackToTitle();
         s.Play("tap " + Btn + "Load\ntap UICanvas/TitlePrefab/SavedataLoadPop/YES");
         Assert.Contains("SaveLoadErrorPop", s.Play("show UICanvas"));
         s.Play("tap UICanvas/SaveLoadErrorPop/Close\ntap " + Btn + "Start\nwait 3");
@@ -91,7 +91,8 @@ public class TitleTests
         Assert.True(File.Exists(Path.Combine(s.SaveFolder, "slotdata.xml")));
         GameData.Instance.SceneString = "SCENE_ALLEY_FIRST";
         GameData.Instance.AddFreeMagatama(3);
-        s.Play("wait 1\ntap UICanvas/Header/Config\ntap UICanvas/ConfigPop/BackTitle\ntap UICanvas/ConfigPop/TopPop/YES\nwait 6");
+        s.Play("wait 1");
+        s.BackToTitle();
         s.Play("tap " + Btn + "Load\ntap UICanvas/TitlePrefab/SavedataLoadPop/YES\nwait 3");
         Assert.Equal("SCENE_ALLEY_1", GameData.Instance.SceneString);
         Assert.Equal(3, GameData.Instance.GetAllMagatama());
@@ -139,7 +140,8 @@ public class TitleTests
         Assert.Contains("ConfigPop", g.Play("show UICanvas"));
         g.Play("tap UICanvas/ConfigPop/Close");
         Assert.DoesNotContain("ConfigPop", g.Play("show UICanvas"));
-        g.Play("wait 1\ntap UICanvas/Header/Config\ntap UICanvas/ConfigPop/BackTitle\ntap UICanvas/ConfigPop/TopPop/YES\nwait 6");
+        g.Play("wait 1");
+        g.BackToTitle();
         Assert.Contains("TitlePrefab", g.Play("show UICanvas"));
         Assert.Empty(g.Errors);
     }
@@ -150,7 +152,7 @@ public class TitleTests
         var s = Session.NewGame();
         s.Door(Session.Alley + "EVENT_ALLEY_TO_PARK");
         Assert.Contains("achievement: 1", s.Play("tap PanoramaView/TOUCH_PARK_1/EVENT_PARK_BIRD\nwait 7"));
-        s.Play("tap UICanvas/Header/Config\ntap UICanvas/ConfigPop/BackTitle\ntap UICanvas/ConfigPop/TopPop/YES\nwait 6");
+        s.BackToTitle();
         Assert.Contains("achievements shown: 1", s.Play("tap " + Btn + "Achievement"));
         Assert.Empty(s.Errors);
     }
