@@ -33,7 +33,6 @@ namespace UnityEngine
             if (oneShot != null) Engine.Print("sound: " + oneShot.name);
         }
 
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { PlayOneShot(oneShot); }
     }
 
     public struct AnimatorStateInfo
@@ -72,8 +71,6 @@ namespace UnityEngine
             state = stateName;
             Restart();
         }
-
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
 
         internal void Restart()
         {

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        public static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        public static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (ReferenceEquals(original, null) || original.destroyed)
             {
@@ -37,12 +37,6 @@ namespace UnityEngine
             clone.name = source.name + "(Clone)";
             Transform ct = clone.transform;
             Engine.RegisterRoot(clone);
-            if (parent != null)
-            {
-                Engine.UnregisterRoot(clone);
-                ct.parentT = parent;
-                parent.children.Add(ct);
-            }
             if (position.HasValue) ct.position = position.Value;
             if (rotation.HasValue) ct.rotation = rotation.Value;
             if (clone.activeInHierarchy) Engine.Activate(clone);

@@ -197,8 +197,6 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner)) co.done = true;
         }
 
-        internal static void StopCoroutine(Coroutine co) { if (co != null) co.done = true; }
-
         private static void Advance(Coroutine co)
         {
             while (!co.done && co.stack.Count > 0)

@@ -66,13 +66,11 @@ namespace UnityEngine
     {
         public static float time { get { return Engine.Time; } }
         public static float deltaTime { get { return Engine.FrameTime; } }
-        public static int frameCount { get { return Engine.FrameCount; } }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Engine.Print("log: " + message); }
-        public static void LogWarning(object message) { Engine.Print("warning: " + message); }
         public static void LogError(object message) { Engine.Print("error: " + message); }
         public static void LogException(Exception e) { Engine.Print("error: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim()); }
     }

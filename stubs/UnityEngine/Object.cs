@@ -37,11 +37,9 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, null, null, parent); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation, null); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation, null); }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
         public static void Destroy(Object obj) { Engine.DestroyLater(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.DestroyLater(obj, t); }
@@ -310,8 +308,6 @@ namespace UnityEngine
         }
 
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class Coroutine

@@ -214,7 +214,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
     }
 
     public class Shader : Object

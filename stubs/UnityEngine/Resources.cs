@@ -100,22 +100,14 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-    }
+    public class ScriptableObject : Object { }
 
     public class Sprite : Object
     {
         public Rect rect;
-        public Texture2D texture;
     }
 
-    public class Texture : Object
-    {
-        public int width;
-        public int height;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture { }
 
@@ -125,9 +117,4 @@ namespace UnityEngine
     }
 
     public class RuntimeAnimatorController : Object { }
-
-    public class TextAsset : Object
-    {
-        public string text = string.Empty;
-    }
 }

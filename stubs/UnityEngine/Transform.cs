@@ -23,8 +23,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
@@ -79,7 +77,6 @@ namespace UnityEngine
         }
 
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public Vector3 lossyScale
         {
@@ -111,8 +108,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -129,8 +124,6 @@ namespace UnityEngine
 
         private static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
         public void LookAt(Transform target) { LookAt(target.position); }
 
         public void LookAt(Vector3 worldPosition)
@@ -139,17 +132,10 @@ namespace UnityEngine
             if (dir.sqrMagnitude > 0) rotation = Quaternion.LookRotation(dir);
         }
 
-        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
     }
 
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * Stand-in for Unity's UI (UnityEngine.UI): Graphic with color, raycastTarget and a mesh hook,
- * Image, Text, Button with onClick holding the layout's persistent calls and code listeners.
+ * Image, Text, Button with onClick holding the layout's persistent calls.
  * Nothing is drawn; the host lists what is shown.
  */
 using System;
@@ -13,7 +13,6 @@ namespace UnityEngine.UI
     public class VertexHelper
     {
         internal int vertexCount;
-        public int currentVertCount { get { return vertexCount; } }
         public void Clear() { vertexCount = 0; }
     }
 
@@ -25,14 +24,6 @@ namespace UnityEngine.UI
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             vh.vertexCount = 4;
-        }
-
-        /// <summary>Builds the mesh as the canvas would, so the host can tell an empty graphic.</summary>
-        public int MeshVertexCount()
-        {
-            var vh = new VertexHelper();
-            OnPopulateMesh(vh);
-            return vh.currentVertCount;
         }
     }
 
@@ -93,15 +84,10 @@ namespace UnityEngine.UI
     public class UnityEventBase
     {
         public List<PersistentCall> persistentCalls = new List<PersistentCall>();
-        [NonSerialized] private List<Events.UnityAction> listeners = new List<Events.UnityAction>();
-
-        public void AddListener(Events.UnityAction call) { (listeners ??= new List<Events.UnityAction>()).Add(call); }
-        public void RemoveAllListeners() { listeners?.Clear(); }
 
         public void Invoke()
         {
             foreach (PersistentCall call in persistentCalls.ToList()) call.Invoke();
-            foreach (Events.UnityAction a in (listeners ?? new List<Events.UnityAction>()).ToList()) Engine.Guard(() => a());
         }
     }
 
@@ -117,9 +103,4 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
-}
-
-namespace UnityEngine.Events
-{
-    public delegate void UnityAction();
 }
