@@ -31,8 +31,6 @@ namespace UnityEngine
         private static string pendingScene;
 
         public static float Time { get; private set; }
-        public static int FrameCount { get; private set; }
-        public static string SceneName { get; private set; }
 
         public static void Print(string line) { Output?.Invoke(line); }
 
@@ -48,7 +46,6 @@ namespace UnityEngine
             destroys.Clear();
             pendingScene = null;
             Time = 0;
-            FrameCount = 0;
             Animator.Clear();
             PlayerPrefs.Clear();
             Input.Clear();
@@ -151,14 +148,11 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool Invoke(Component c, string name, params object[] args)
+        /// <summary>Calls a life-cycle method (Awake, Start, Update, ...) if the script has one.</summary>
+        internal static void Invoke(Component c, string name)
         {
             MethodInfo m = Method(c.GetType(), name);
-            if (m == null) return false;
-            object[] a = m.GetParameters().Length == args.Length ? args : new object[m.GetParameters().Length];
-            object result = Call(c, m, a);
-            if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine);
-            return true;
+            if (m != null) Call(c, m, new object[0]);
         }
 
         /// <summary>Calls a script method; an exception is logged and the frame goes on, as in the engine.</summary>
@@ -185,8 +179,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Advance(co);
             return co;
@@ -199,22 +192,13 @@ namespace UnityEngine
 
         private static void Advance(Coroutine co)
         {
-            while (!co.done && co.stack.Count > 0)
-            {
-                if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; return; }
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); co.done = true; return; }
-                if (!more) { co.stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is WaitForSeconds w) { co.resumeAt = Time + w.seconds - 1e-4f; return; }
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                if (y is Coroutine) { co.resumeAt = Time; return; }
-                co.resumeAt = Time;
-                return;
-            }
-            co.done = true;
+            if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; return; }
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); co.done = true; return; }
+            if (!more) { co.done = true; return; }
+            // null waits a frame; WaitForSeconds waits that long.
+            co.resumeAt = co.routine.Current is WaitForSeconds w ? Time + w.seconds - 1e-4f : Time;
         }
 
         // ---- destroy ----
@@ -293,7 +277,6 @@ namespace UnityEngine
         public static void LoadSceneNow(string sceneName)
         {
             DestroyTrees(Roots().Where(r => !kept.Contains(r)).ToList());
-            SceneName = sceneName;
             Layout.BuildScene(sceneName);
         }
 
@@ -303,7 +286,6 @@ namespace UnityEngine
 
         public static void Step()
         {
-            FrameCount++;
             Time += FrameTime;
 
             RunStarts();

@@ -313,7 +313,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal float resumeAt;
         internal bool done;
     }
