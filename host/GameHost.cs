@@ -53,7 +53,7 @@ public class GameHost
                 Engine.Step();
                 break;
             case "drag":
-                Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]));
+                Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]), words.Length > 5 ? (int)Number(words[5]) : 10);
                 break;
             case "show":
                 Show(words.Length > 1 ? string.Join(" ", words.Skip(1)).TrimEnd('/') : null);
@@ -69,14 +69,22 @@ public class GameHost
 
     private static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    private void Drag(float x0, float y0, float x1, float y1)
+    // A gesture starts a drag once the pointer has moved past a small threshold, so the first move
+    // is a short step toward the end; then the pointer moves there over the given frames.
+    private const float DragStartStep = 2f;
+
+    private void Drag(float x0, float y0, float x1, float y1, int frames)
     {
-        Input.mousePosition = new Vector3(x0, y0, 0);
+        Vector3 from = new Vector3(x0, y0, 0), to = new Vector3(x1, y1, 0);
+        float length = Vector3.Distance(from, to);
+        Input.mousePosition = from;
         Input.Press();
         Engine.Step();
-        for (int i = 1; i <= 10; i++)
+        Input.mousePosition = from + (to - from) * (length > DragStartStep ? DragStartStep / length : 1f);
+        Engine.Step();
+        for (int i = 1; i <= frames; i++)
         {
-            Input.mousePosition = new Vector3(x0 + (x1 - x0) * i / 10f, y0 + (y1 - y0) * i / 10f, 0);
+            Input.mousePosition = from + (to - from) * ((float)i / frames);
             Engine.Step();
         }
         Input.Release();

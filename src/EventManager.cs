@@ -65,7 +65,6 @@ public class EventManager : MonoBehaviour
             });
 
         GetComponent<RandomSoundManager>().InitSetting();
-        GetComponent<RandomSoundManager>().InitSetting();
         CreateTouchObject();
         DisplayFadeInAnim();
 		DisplayRoomName();

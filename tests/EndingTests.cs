@@ -65,6 +65,8 @@ public class EndingTests
         ToTheResult(s, 4);
         s.Play("tap " + Ed + "Result/BtnGroup/BackTitle");
         string stars = Ed + "Review/Stars";
+        s.Play("touch 667 375");
+        Assert.DoesNotContain("Decide", s.Play("show " + stars));
         s.Play("touch 567 275");
         string two = s.Play("show " + stars);
         Assert.Contains("2 [review_star]\n", two + "\n");

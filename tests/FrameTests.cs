@@ -5,15 +5,6 @@ using Xunit;
 public class FrameTests
 {
     const string W = Session.Warehouse;
-    const string X = "PanoramaView/TOUCH_EXHIBITIONII_1/";
-
-    static string Visit(Session s, string room, string commands)
-    {
-        s.Door(W + "EVENT_WAREHOUSE_TO_" + room);
-        string shown = s.Play(commands);
-        s.Door("PanoramaView/TOUCH_" + room + "_1/EVENT_" + room + "_TO_WAREHOUSE");
-        return shown;
-    }
 
     // Taps the footer box that holds the item, as a player picks it.
     static void Select(Session s, string item)
@@ -33,7 +24,7 @@ public class FrameTests
     {
         var s = Session.InWarehouse();
         s.Play("tap " + W + "EVENT_WAREHOUSE_SHELF\nwait 7");
-        Visit(s, "CRUCIFIXION", "tap PanoramaView/TOUCH_CRUCIFIXION_1/EVENT_CRUCIFIXION_THUNDER\nwait 7");
+        s.Visit("CRUCIFIXION", "tap PanoramaView/TOUCH_CRUCIFIXION_1/EVENT_CRUCIFIXION_THUNDER\nwait 7");
         s.Door(W + "EVENT_WAREHOUSE_TO_EXHIBITIONII");
         return s;
     }
@@ -44,7 +35,7 @@ public class FrameTests
         var s = WithBarAndPictures();
         GameData.Instance.SetItemFlg("item_picture_portrait");   // as if the block puzzle had been solved
         const string F = "EventCanvas/PREFAB_ONE_FRAME";
-        s.Play("tap " + X + "EVENT_EXHIBITION_II_FRAME\nwait 1");
+        s.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_FRAME\nwait 1");
         Assert.Contains("額縁に絵が入っていない。", s.Play("tap " + F + "\nshow UICanvas/Msg"));
         s.Play("wait 4");
         Select(s, "item_picture_crucifixion");
@@ -75,7 +66,7 @@ public class FrameTests
         var s = WithBarAndPictures();
         // as if the other three pictures had been found in their rooms
         foreach (string p in new[] { "portrait", "dogroom", "playroom" }) GameData.Instance.SetItemFlg("item_picture_" + p);
-        s.Play("tap " + X + "EVENT_EXHIBITION_II_FRAME\nwait 1");
+        s.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_FRAME\nwait 1");
         Select(s, "item_bar");
         s.Play("tap EventCanvas/PREFAB_ONE_FRAME\ntap UICanvas/PREFAB_REMOVE_FRAME_POPUP/YES\nwait 4");
         string[] order = { "portrait", "dogroom", "crucifixion", "playroom" };
@@ -96,14 +87,14 @@ public class FrameTests
     public void TheOneFrameEndsInTheMissScene()
     {
         var s = WithBarAndPictures();
-        s.Play("tap " + X + "EVENT_EXHIBITION_II_FRAME\nwait 1");
+        s.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_FRAME\nwait 1");
         Select(s, "item_picture_crucifixion");
         s.Play("tap EventCanvas/PREFAB_ONE_FRAME\ntap UICanvas/PREFAB_SET_PICTURE_POPUP/YES");
         s.Play("tap EventCanvas/BackBtn\nwait 1");
         Assert.Contains("PREFAB_SELECT_COMPLETE_POP", s.Play("show UICanvas"));
         s.Play("tap UICanvas/PREFAB_SELECT_COMPLETE_POP/NO\nwait 1");
         Assert.DoesNotContain("PREFAB_ONE_FRAME", s.Play("show EventCanvas"));
-        s.Play("tap " + X + "EVENT_EXHIBITION_II_FRAME\nwait 1\ntap EventCanvas/BackBtn\nwait 1\ntap UICanvas/PREFAB_SELECT_COMPLETE_POP/YES\nwait 3");
+        s.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_FRAME\nwait 1\ntap EventCanvas/BackBtn\nwait 1\ntap UICanvas/PREFAB_SELECT_COMPLETE_POP/YES\nwait 3");
         Assert.Equal("SCENE_ED_FRAME_MISS", GameData.Instance.SceneString);
         string miss = s.Play("wait 1\nshow SoundManager");
         Assert.Contains("Room playing 509", miss);
@@ -116,14 +107,14 @@ public class FrameTests
     {
         var s = Session.InWarehouse();
         s.Play("tap " + W + "EVENT_WAREHOUSE_SHELF\nwait 7");
-        string playroom = Visit(s, "PLAYROOM", "tap PanoramaView/TOUCH_PLAYROOM_1/EVENT_PLAYROOM_PICTURE\nshow UICanvas/Msg\nwait 4\n" +
+        string playroom = s.Visit("PLAYROOM", "tap PanoramaView/TOUCH_PLAYROOM_1/EVENT_PLAYROOM_PICTURE\nshow UICanvas/Msg\nwait 4\n" +
                                                 "tap PanoramaView/TOUCH_PLAYROOM_1/EVENT_PLAYROOM_DOLL\nwait 4");
         Assert.True(GameData.Instance.GetEventFlg("FLG_PLAYROOM_FALL_BLOOD"));
         Assert.Contains("三つの欠けた部分", playroom);
         Assert.Contains("sound: 121", playroom);
-        Visit(s, "DOGROOM", "tap PanoramaView/TOUCH_DOGROOM_1/EVENT_DOGROOM_DOG\nwait 7");
-        Visit(s, "PORTRAIT", "tap PanoramaView/TOUCH_PORTRAIT_1/EVENT_PORTRAIT_MIRROR\nwait 7");
-        Visit(s, "CRUCIFIXION", "tap PanoramaView/TOUCH_CRUCIFIXION_1/EVENT_CRUCIFIXION_ROBE\nwait 4\ntap EventCanvas/BackBtn\nwait 7\n" +
+        s.Visit("DOGROOM", "tap PanoramaView/TOUCH_DOGROOM_1/EVENT_DOGROOM_DOG\nwait 7");
+        s.Visit("PORTRAIT", "tap PanoramaView/TOUCH_PORTRAIT_1/EVENT_PORTRAIT_MIRROR\nwait 7");
+        s.Visit("CRUCIFIXION", "tap PanoramaView/TOUCH_CRUCIFIXION_1/EVENT_CRUCIFIXION_ROBE\nwait 4\ntap EventCanvas/BackBtn\nwait 7\n" +
                                 "tap PanoramaView/TOUCH_CRUCIFIXION_1/EVENT_CRUCIFIXION_THUNDER\nwait 7");
         for (int i = 1; i <= 3; i++) Assert.True(GameData.Instance.GetHasItem("item_warehouse_picture_" + i));
         s.Door(W + "EVENT_WAREHOUSE_TO_PLAYROOM");

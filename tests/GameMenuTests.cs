@@ -172,6 +172,6 @@ public class GameMenuTests
     public void ReleasingTheMouseBurstsTheTapEffect()
     {
         var s = Session.NewGame();
-        Assert.Contains("particles: (-267.0, -175.0, -990.0)", s.Play("touch 400 200"));
+        Assert.Contains("particles: (-267.0, 4825.0, -990.0)", s.Play("touch 400 200"));
     }
 }

@@ -31,7 +31,7 @@ public class GameTests
         bool hand = false;
         for (int i = 0; i < 60 && !hand; i++)
         {
-            hand = s.Play("drag 1500 300 -100 300\nshow UICanvas").Contains("PREFAB_HAND");
+            hand = s.Play("drag 1200 300 100 300 4\nshow UICanvas").Contains("PREFAB_HAND");
         }
         Assert.True(hand);
         Assert.True(GameData.Instance.GetEventFlg("FLG_COMMON_HAND"));

@@ -5,16 +5,6 @@ using Xunit;
 public class PlayroomSideTests
 {
     const string W = Session.Warehouse;
-    const string X = "PanoramaView/TOUCH_EXHIBITIONII_1/";
-
-    static Session In(string room)
-    {
-        var s = Session.InWarehouse();
-        s.Door(W + "EVENT_WAREHOUSE_TO_" + room);
-        return s;
-    }
-
-    static string Touch(string room) { return "PanoramaView/TOUCH_" + room + "_1/"; }
 
     [Fact]
     public void TheWarehouseOpeningPlaysOrSkipsToTheWarehouse()
@@ -33,9 +23,9 @@ public class PlayroomSideTests
     [Fact]
     public void DogRoomBoxOpensOnItsColours()
     {
-        var s = In("DOGROOM");
+        var s = Session.In("DOGROOM");
         string b = "EventCanvas/PREFAB_DOGROOM_BOX/";
-        s.Play("tap " + Touch("DOGROOM") + "EVENT_DOGROOM_BOX");
+        s.Play("tap " + Session.Touch("DOGROOM") + "EVENT_DOGROOM_BOX");
         for (int i = 0; i < 3; i++) s.Play("tap " + b + "Button1");
         s.Play("tap " + b + "Button2");
         for (int i = 0; i < 5; i++) s.Play("tap " + b + "Button3");
@@ -50,8 +40,8 @@ public class PlayroomSideTests
     [Fact]
     public void BlocksDraggedOntoTheirCellsClearTheBlockPuzzle()
     {
-        var s = In("PORTRAIT");
-        s.Play("tap " + Touch("PORTRAIT") + "EVENT_PORTRAIT_PUZZLE\nwait 1");
+        var s = Session.In("PORTRAIT");
+        s.Play("tap " + Session.Touch("PORTRAIT") + "EVENT_PORTRAIT_PUZZLE\nwait 1");
         Assert.Contains("no active object", s.Play("show CameraObject"));
         s.Play("drag 267 575 773 481\nwait 1\ndrag 267 175 773 481\nwait 1");
         Transform block2 = GameObject.Find("EventCanvas/PREFAB_PUZZLE/Blocks/Block2").transform;
@@ -66,22 +56,25 @@ public class PlayroomSideTests
     [Fact]
     public void BlockPuzzleBackAndHintSpendFiveMagatama()
     {
-        var s = In("PORTRAIT");
+        // Five free magatama gathered in play: the alley's and four on the warehouse side.
+        var s = Session.NewGame();
+        s.Play("tap " + Session.Alley + "MAGATAMA_ALLEY_1");
+        s.Door(Session.Alley + "EVENT_ALLEY_TO_WAREHOUSE");
+        s.Play("tap SpecialCanvas/PREFAB_OP_SKIP/Skip\nwait 3\ntap " + W + "MAGATAMA_WAREHOUSE_1");
+        foreach (string room in new[] { "CRUCIFIXION", "EXHIBITIONI" }) s.Visit(room, "tap " + Session.Touch(room) + "MAGATAMA_" + room + "_1\nwait 2");
+        s.Door(W + "EVENT_WAREHOUSE_TO_PORTRAIT");
         const string P = "EventCanvas/PREFAB_PUZZLE/Buttons/";
-        s.Play("tap " + Touch("PORTRAIT") + "EVENT_PORTRAIT_PUZZLE\nwait 1\ntap " + P + "Hint");
+        s.Play("tap " + Session.Touch("PORTRAIT") + "EVENT_PORTRAIT_PUZZLE\nwait 1\ntap " + P + "Hint");
         Assert.Contains("PREFAB_REDUCE_MAGATAMA", s.Play("show SpecialCanvas"));
         s.Play("tap SpecialCanvas/PREFAB_REDUCE_MAGATAMA(Clone)/Close\ntap " + P + "Back\nwait 1");
         Assert.DoesNotContain("PREFAB_PUZZLE", s.Play("show EventCanvas"));
-        GameData.Instance.AddFreeMagatama(3);
-        GameData.Instance.AddPayMagatama(4);
-        s.Play("wait 1\ntap " + Touch("PORTRAIT") + "EVENT_PORTRAIT_PUZZLE\nwait 1\ntap " + P + "Hint");
+        s.Play("tap " + Session.Touch("PORTRAIT") + "MAGATAMA_PORTRAIT_1\nwait 2");
+        s.Play("tap " + Session.Touch("PORTRAIT") + "EVENT_PORTRAIT_PUZZLE\nwait 1\ntap " + P + "Hint");
         Assert.Contains("PREFAB_BLOCK_PUZZLE_GARD", s.Play("show EventCanvas/PREFAB_PUZZLE"));
         s.Play("tap SpecialCanvas/PREFAB_PUZZLE_HINT_POP(Clone)/NO\nwait 1");
         Assert.DoesNotContain("GARD", s.Play("show EventCanvas/PREFAB_PUZZLE"));
-        string spent = s.Play("tap " + P + "Hint\ntap SpecialCanvas/PREFAB_PUZZLE_HINT_POP(Clone)/YES\nwait 8");
-        Assert.Contains("server: magatama 2", spent);
-        Assert.Equal(0, GameData.Instance.savedata.freeMagatama);
-        Assert.Equal(2, GameData.Instance.GetPayMagatama());
+        s.Play("tap " + P + "Hint\ntap SpecialCanvas/PREFAB_PUZZLE_HINT_POP(Clone)/YES\nwait 8");
+        Assert.Equal(0, GameData.Instance.GetAllMagatama());
         Assert.True(GameData.Instance.GetHasItem("item_picture_portrait"));
         Assert.Empty(s.Errors);
     }
@@ -89,9 +82,9 @@ public class PlayroomSideTests
     [Fact]
     public void TheMovingPuzzleEndsInGameOverOrClears()
     {
-        var s = In("EXHIBITIONII");
+        var s = Session.In("EXHIBITIONII");
         const string P = "EventCanvas/PREFAB_PUZZLE_2/";
-        s.Play("tap " + X + "EVENT_EXHIBITION_II_PUZZLE\nwait 1");
+        s.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_PUZZLE\nwait 1");
         foreach (int i in new[] { 3, 2, 1 }) s.Play("tap " + P + "Main/" + i);
         Assert.Contains("GameOver \"GAME OVER\"", s.Play("show " + P.TrimEnd('/')));
         s.Play("tap " + P + "Reset\nwait 1");
@@ -102,14 +95,26 @@ public class PlayroomSideTests
         s.Play("wait 5");
         Assert.True(GameData.Instance.GetEventFlg("FLG_EXHIBITION_II_PUZZLE_CLEAR"));
         Assert.Empty(s.Errors);
+
+        var h = Session.In("EXHIBITIONII");
+        GameData.Instance.AddPayMagatama(5);   // paid magatama come only by purchase
+        h.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_PUZZLE\nwait 1\ntap " + P + "Hint\ntap SpecialCanvas/PREFAB_PUZZLE2_HINT_POP(Clone)/NO");
+        Assert.DoesNotContain("HINT_POP", h.Play("show SpecialCanvas"));
+        h.Play("tap " + P + "Back\nwait 1");
+        Assert.DoesNotContain("PREFAB_PUZZLE_2", h.Play("show EventCanvas"));
+        h.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_PUZZLE\nwait 1\ntap " + P + "Hint");
+        string spent = h.Play("tap SpecialCanvas/PREFAB_PUZZLE2_HINT_POP(Clone)/YES\nwait 5");
+        Assert.Contains("server: magatama 0", spent);
+        Assert.True(GameData.Instance.GetEventFlg("FLG_EXHIBITION_II_PUZZLE_CLEAR"));
+        Assert.Empty(h.Errors);
     }
 
     [Fact]
     public void TheGlassCaseWindowIsDraggedOpen()
     {
-        var s = In("EXHIBITIONII");
-        s.Play("tap " + X + "EVENT_EXHIBITION_II_GLASS_CASE\nwait 1");
-        Assert.Contains("ガラスケースの戸は横に動きそうだ。", s.Play("touch 667 375\nshow UICanvas/Msg"));
+        var s = Session.In("EXHIBITIONII");
+        s.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_GLASS_CASE\nwait 1");
+        Assert.Contains("ガラスケースの戸は横に動きそうだ。", s.Play("touch 580 290\nshow UICanvas/Msg"));
         s.Play("wait 4\ndrag 667 375 50 375\nwait 1");
         Assert.True(GameData.Instance.GetEventFlg("FLG_EXHIBITION_II_OPEN_GLASS_CASE"));
         Assert.DoesNotContain("PREFAB_GLASS_CASE", s.Play("show EventCanvas"));
@@ -119,7 +124,7 @@ public class PlayroomSideTests
     [Fact]
     public void TheLadyGhostComesOnceWhenTheCameraTurnsToHer()
     {
-        var s = In("PORTRAIT");
+        var s = Session.In("PORTRAIT");
         bool came = false;
         for (int i = 0; i < 30 && !came; i++)
         {

@@ -7,15 +7,6 @@ public class PuzzleTests
     const string A = Session.Alley;
     const string E = "EventCanvas/";
 
-    static Session In(string place)
-    {
-        var s = Session.NewGame();
-        if (place != "ALLEY") s.Door(A + "EVENT_ALLEY_TO_" + place);
-        return s;
-    }
-
-    static string Touch(string place) { return "PanoramaView/TOUCH_" + place + "_1/"; }
-
     static void Taps(Session s, string button, int times)
     {
         for (int i = 0; i < times; i++) s.Play("tap " + button);
@@ -24,7 +15,7 @@ public class PuzzleTests
     [Fact]
     public void GutterBoardsClearInTheirPositions()
     {
-        var s = In("ALLEY");
+        var s = Session.In("ALLEY");
         string p = E + "PREFAB_GUTTER_WOOD/Image/";
         s.Play("tap " + A + "EVENT_ALLEY_GUTTER");
         Taps(s, p + "BTN_1", 2);
@@ -40,7 +31,7 @@ public class PuzzleTests
     [Fact]
     public void PlantButtonsResetOnAWrongOrder()
     {
-        var s = In("ALLEY");
+        var s = Session.In("ALLEY");
         string p = E + "PREFAB_PLANTS_BTN/";
         s.Play("tap " + A + "EVENT_ALLEY_PLANTS\ntap " + p + "BTN_1\ntap " + p + "BTN_2\ntap " + p + "BTN_3");
         Assert.DoesNotContain(" off", s.Play("show " + p.TrimEnd('/')));
@@ -53,7 +44,7 @@ public class PuzzleTests
     [Fact]
     public void WallHolesTradeBugChickTadpoleThenClear()
     {
-        var s = In("ALLEY");
+        var s = Session.In("ALLEY");
         string g = E + "PREFAB_WALL_HOLES/Group/";
         s.Play("tap " + A + "EVENT_ALLEY_HOLES\ntap " + g + "BTN_1\nwait 2");
         Assert.True(GameData.Instance.GetHasItem("item_panel_bug"));
@@ -72,9 +63,9 @@ public class PuzzleTests
     [Fact]
     public void BusStopBagAnimalsAndNumberColours()
     {
-        var s = In("BUSSTOP");
+        var s = Session.In("BUSSTOP");
         string p = E + "PREFAB_BAG_ANIMAL/";
-        s.Play("tap " + Touch("BUSSTOP") + "EVENT_BUSSTOP_BAG");
+        s.Play("tap " + Session.Touch("BUSSTOP") + "EVENT_BUSSTOP_BAG");
         Taps(s, p + "BTN_1", 2);
         Taps(s, p + "BTN_2", 4);
         Assert.Contains("[busbag_animal_05]", s.Play("show " + p + "BTN_2"));
@@ -82,7 +73,7 @@ public class PuzzleTests
         Assert.True(GameData.Instance.GetHasItem("item_bar"));
 
         string o = E + "PREFAB_BAG_ORANGE/";
-        s.Play("wait 1\ntap " + Touch("BUSSTOP") + "EVENT_BUSSTOP_BAG_ORANGE");
+        s.Play("wait 1\ntap " + Session.Touch("BUSSTOP") + "EVENT_BUSSTOP_BAG_ORANGE");
         Taps(s, o + "BTN_1", 4);
         Taps(s, o + "BTN_2", 2);
         s.Play("tap " + o + "COLOR_1");
@@ -96,9 +87,9 @@ public class PuzzleTests
     [Fact]
     public void TheDustBinBreaksOnTheThirdTap()
     {
-        var s = In("BUSSTOP");
+        var s = Session.In("BUSSTOP");
         string p = E + "PREFAB_BREAK_DUST/";
-        s.Play("tap " + Touch("BUSSTOP") + "EVENT_BUSSTOP_DUST\nwait 1");
+        s.Play("tap " + Session.Touch("BUSSTOP") + "EVENT_BUSSTOP_DUST\nwait 1");
         s.Play("tap " + p + "Tap\nwait 1\ntap " + p + "Tap\nwait 1");
         Assert.Contains("Hole [busgarbage_ana_02]", s.Play("show " + p + "Dust"));
         Assert.Contains("no active object", s.Play("show " + p + "EVENT_BUSSTOP_DUST_CLEAR"));
@@ -110,10 +101,10 @@ public class PuzzleTests
     [Fact]
     public void TheStoneIsDraggedAside()
     {
-        var s = In("BUSSTOP");
-        s.Play("tap " + Touch("BUSSTOP") + "EVENT_BUSSTOP_STONE\nwait 1\ndrag 667 175 850 175\nwait 1");
+        var s = Session.In("BUSSTOP");
+        s.Play("tap " + Session.Touch("BUSSTOP") + "EVENT_BUSSTOP_STONE\nwait 1\ndrag 667 375 1300 375\nwait 1\ndrag 667 175 850 175\nwait 1");
         Assert.False(GameData.Instance.GetEventFlg("FLG_BUSSTOP_STONE_CLEAR"));
-        s.Play("drag 850 175 1150 175\nwait 8");
+        s.Play("drag 850 175 1007 175\nwait 8");
         Assert.True(GameData.Instance.GetEventFlg("FLG_BUSSTOP_STONE_CLEAR"));
         Assert.True(GameData.Instance.GetArchiveData("file_grilled_fish_2"));
         Assert.Empty(s.Errors);
@@ -122,29 +113,34 @@ public class PuzzleTests
     [Fact]
     public void HouseDialAndToyBoxOpenOnTheirCodes()
     {
-        var s = In("HOUSE");
+        var s = Session.In("HOUSE");
         string d = E + "PREFAB_DIAL_BOX/";
-        s.Play("tap " + Touch("HOUSE") + "EVENT_HOUSE_DIALBOX");
+        s.Play("tap " + Session.Touch("HOUSE") + "EVENT_HOUSE_DIALBOX");
         Taps(s, d + "BTN_1", 7);
         Taps(s, d + "BTN_2", 3);
         Assert.Contains("Image [num_02_3]", s.Play("show " + d + "BTN_2"));
         s.Play("tap " + d + "BTN_3\nwait 5");
         Assert.True(GameData.Instance.GetHasItem("item_panel_chick"));
         string t = E + "PREFAB_TOY_BOX/";
-        s.Play("wait 1\ntap " + Touch("HOUSE") + "EVENT_HOUSE_TOYBOX");
+        s.Play("wait 1\ntap " + Session.Touch("HOUSE") + "EVENT_HOUSE_TOYBOX");
         Taps(s, t + "BTN_1", 1);
-        Taps(s, t + "BTN_2", 3);
+        Taps(s, t + "BTN_2", 2);
         s.Play("tap " + t + "Back\nwait 1");
         Assert.DoesNotContain("PREFAB_TOY_BOX", s.Play("show EventCanvas"));
         Assert.False(GameData.Instance.GetEventFlg("FLG_HOUSE_TOYBOX_CLEAR"));
+        s.Play("tap " + Session.Touch("HOUSE") + "EVENT_HOUSE_TOYBOX");
+        Taps(s, t + "BTN_1", 1);
+        Taps(s, t + "BTN_2", 3);
+        s.Play("wait 5");
+        Assert.True(GameData.Instance.GetEventFlg("FLG_HOUSE_TOYBOX_CLEAR"));
         Assert.Empty(s.Errors);
     }
 
     [Fact]
     public void FruitsDraggedOntoTheirShelvesClear()
     {
-        var s = In("HOUSE");
-        s.Play("tap " + Touch("HOUSE") + "EVENT_HOUSE_FRUITS\nwait 1");
+        var s = Session.In("HOUSE");
+        s.Play("tap " + Session.Touch("HOUSE") + "EVENT_HOUSE_FRUITS\nwait 1");
         s.Play("drag 377 275 377 600\ndrag 607 275 607 600\ndrag 837 275 700 275\nwait 2");
         Assert.False(GameData.Instance.GetEventFlg("FLG_HOUSE_FRUITS_CLEAR"));
         s.Play("drag 837 275 837 600\nwait 5");
@@ -155,27 +151,32 @@ public class PuzzleTests
     [Fact]
     public void FishQuizHasOneRightAnswerAndThreeMissesFail()
     {
-        var s = In("HOUSE");
+        var s = Session.In("HOUSE");
         string g = E + "PREFAB_GGI/Group/";
-        s.Play("tap " + Touch("HOUSE") + "EVENT_HOUSE_GGI\nwait 1.5\ntap " + g + "BTN_1");
+        s.Play("tap " + Session.Touch("HOUSE") + "EVENT_HOUSE_GGI\nwait 1.5\ntap " + g + "BTN_1");
         Assert.Contains("Miss \"ちがう！\"", s.Play("show " + E + "PREFAB_GGI"));
-        s.Play("wait 1.5\ntap " + g + "BTN_4\nwait 5");
+        s.Play("wait 1.5\ntap " + E + "PREFAB_GGI/Back\nwait 1");
+        Assert.DoesNotContain("PREFAB_GGI", s.Play("show EventCanvas"));
+        s.Play("tap " + Session.Touch("HOUSE") + "EVENT_HOUSE_GGI\nwait 1.5");
+        Assert.Contains("BTN_1 [item_list_base] off", s.Play("show " + g.TrimEnd('/')));
+        s.Play("tap " + g + "BTN_4\nwait 5");
         Assert.True(GameData.Instance.GetArchiveData("file_grilled_fish_3"));
-
-        var f = In("HOUSE");
-        f.Play("tap " + Touch("HOUSE") + "EVENT_HOUSE_GGI\nwait 1.5");
-        foreach (int i in new[] { 1, 2, 3 }) f.Play("tap " + g + "BTN_" + i + "\nwait 1.5");
-        Assert.Contains("おじさんは帰ってしまった。", string.Join("\n", f.Lines.Skip(f.Lines.Count - 30)) + f.Play("show UICanvas/Msg"));
-        Assert.False(GameData.Instance.GetArchiveData("file_grilled_fish_3"));
         Assert.Empty(s.Errors);
+
+        var f = Session.In("HOUSE");
+        f.Play("tap " + Session.Touch("HOUSE") + "EVENT_HOUSE_GGI\nwait 1.5");
+        foreach (int i in new[] { 1, 2, 3 }) f.Play("tap " + g + "BTN_" + i + "\nwait 1.5");
+        Assert.Contains("おじさんは帰ってしまった。", f.Play("show UICanvas/Msg"));
+        Assert.False(GameData.Instance.GetArchiveData("file_grilled_fish_3"));
+        Assert.Empty(f.Errors);
     }
 
     [Fact]
     public void ParkHippoLettersPigTailAndPlaySet()
     {
-        var s = In("PARK");
+        var s = Session.In("PARK");
         string h = E + "PREFAB_HIPPO_BOX/";
-        s.Play("tap " + Touch("PARK") + "EVENT_PARK_HIPPO");
+        s.Play("tap " + Session.Touch("PARK") + "EVENT_PARK_HIPPO");
         Taps(s, h + "BTN_1", 4);
         Taps(s, h + "BTN_2", 6);
         Assert.Contains("Text \"I\"", s.Play("show " + h + "BTN_2"));
@@ -184,14 +185,14 @@ public class PuzzleTests
         Assert.True(GameData.Instance.GetHasItem("item_panel_tadpole"));
 
         string p = E + "PREFAB_PIG_TAIL/Image";
-        s.Play("wait 1\ntap " + Touch("PARK") + "EVENT_PARK_PIGTAIL\nwait 1");
+        s.Play("wait 1\ntap " + Session.Touch("PARK") + "EVENT_PARK_PIGTAIL\nwait 1");
         for (int i = 0; i < 4; i++) s.Play("tap " + p + "\nwait 1");
         Assert.False(GameData.Instance.GetEventFlg("FLG_PARK_PIGTAIL_CLEAR"));
         s.Play("tap " + p + "\nwait 5");
         Assert.True(GameData.Instance.GetEventFlg("FLG_PARK_PIGTAIL_CLEAR"));
 
         string y = E + "PREFAB_YUGU/Group/";
-        s.Play("wait 1\ntap " + Touch("PARK") + "EVENT_PARK_YUGU\ntap " + y + "BTN_1\ntap " + y + "BTN_2");
+        s.Play("wait 1\ntap " + Session.Touch("PARK") + "EVENT_PARK_YUGU\ntap " + y + "BTN_1\ntap " + y + "BTN_2");
         Assert.Contains("not interactable", s.Play("tap " + y + "BTN_1"));
         s.Play("tap " + y + "BTN_3\nwait 5");
         Assert.True(GameData.Instance.GetEventFlg("FLG_PARK_YUGU_CLEAR"));

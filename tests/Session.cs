@@ -49,6 +49,21 @@ public sealed class Session
 
     public const string Alley = "PanoramaView/TOUCH_ALLEY_1/";
     public const string Warehouse = "PanoramaView/TOUCH_WAREHOUSE_1/";
+    public const string ExhibitionII = "PanoramaView/TOUCH_EXHIBITIONII_1/";
+
+    /// <summary>The path of a room's touch objects.</summary>
+    public static string Touch(string room) { return "PanoramaView/TOUCH_" + room + "_1/"; }
+
+    private static readonly string[] Town = { "ALLEY", "HOUSE", "BUSSTOP", "PARK", "POLICE", "ROOF" };
+
+    /// <summary>A new game walked to a room: a town place from the alley, the others from the warehouse.</summary>
+    public static Session In(string room)
+    {
+        string from = Town.Contains(room) ? "ALLEY" : "WAREHOUSE";
+        var s = from == "ALLEY" ? NewGame() : InWarehouse();
+        if (room != from) s.Door(Touch(from) + "EVENT_" + from + "_TO_" + room);
+        return s;
+    }
 
     /// <summary>A new game walked to the warehouse, its opening skipped.</summary>
     public static Session InWarehouse()
@@ -67,6 +82,15 @@ public sealed class Session
 
     /// <summary>Walks through a door and waits for the next room.</summary>
     public string Door(string path) { return Play("tap " + path + "\nwait 3"); }
+
+    /// <summary>From the warehouse into a room, the commands played there, and back.</summary>
+    public string Visit(string room, string commands)
+    {
+        Door(Warehouse + "EVENT_WAREHOUSE_TO_" + room);
+        string shown = Play(commands);
+        Door(Touch(room) + "EVENT_" + room + "_TO_WAREHOUSE");
+        return shown;
+    }
 
     public IEnumerable<string> Errors { get { return Lines.Where(l => l.StartsWith("error:")).ToList(); } }
 }

@@ -58,6 +58,7 @@ public class TitleTests
         s.Play("tap " + Btn + "Start\nwait 3");
         string header = s.Play("show UICanvas/Header");
         Assert.Contains("Stage [place_alley_eng]", header);
+        Assert.DoesNotContain("Save", header);
         Assert.Contains("[item_sketchbook]", s.Play("show UICanvas/ItemFooter"));
         Assert.DoesNotContain("TitlePrefab", s.Play("show UICanvas"));
         Assert.Empty(s.Errors);
