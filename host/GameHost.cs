@@ -23,7 +23,6 @@ public class GameHost
         Engine.Output = null;
         Engine.Reset();
         Engine.Output = output;
-        IT_Gesture.Init();
         Application.persistentDataPath = saveFolder;
         Engine.LoadSceneNow("Black");
         Engine.Step();

@@ -24,7 +24,6 @@ public class DragInfo
 public class Tap
 {
     public Vector2 pos;
-    public int count = 1;
 
     public Tap(Vector2 pos) { this.pos = pos; }
 }
@@ -47,9 +46,6 @@ public static class IT_Gesture
         Engine.BeforeUpdate += Tick;
         Engine.ResetStatics += () => { pressed = dragging = false; };
     }
-
-    /// <summary>Makes sure the gesture reader runs from the first frame.</summary>
-    public static void Init() { }
 
     private static void Tick()
     {

@@ -1,8 +1,8 @@
 /*
  * Stand-in for the grid asset (GFGrid, GFPolarGrid, GridFramework.GridPlane): a polar grid in its
- * object's local plane, `radius` apart from ring to ring, `sectors` around. GridToWorld turns
- * (rings, sectors, height) into a world point; AlignVector3 snaps a world point to the nearest
- * cell centre.
+ * object's local XY plane (the one plane the layouts use), `radius` apart from ring to ring,
+ * `sectors` around. GridToWorld turns (rings, sectors, height) into a world point; AlignVector3
+ * snaps a world point to the nearest cell centre.
  */
 using UnityEngine;
 
@@ -28,16 +28,10 @@ public class GFPolarGrid : GFGrid
 
     private float SectorAngle { get { return 2f * Mathf.PI / sectors; } }
 
-    // Local point from (distance, angle, height) in this grid's plane.
+    // Local point from (distance, angle, height) in the XY plane.
     private Vector3 Local(float distance, float angle, float height)
     {
-        float a = distance * Mathf.Cos(angle), b = distance * Mathf.Sin(angle);
-        switch (gridPlane)
-        {
-            case GridFramework.GridPlane.XZ: return new Vector3(a, height, b);
-            case GridFramework.GridPlane.YZ: return new Vector3(height, a, b);
-            default: return new Vector3(a, b, height);
-        }
+        return new Vector3(distance * Mathf.Cos(angle), distance * Mathf.Sin(angle), height);
     }
 
     public override Vector3 GridToWorld(Vector3 gridPoint)
@@ -48,13 +42,7 @@ public class GFPolarGrid : GFGrid
     public override Vector3 AlignVector3(Vector3 pos, Vector3 scale)
     {
         Vector3 l = transform.InverseTransformPoint(pos);
-        float a, b, h;
-        switch (gridPlane)
-        {
-            case GridFramework.GridPlane.XZ: a = l.x; b = l.z; h = l.y; break;
-            case GridFramework.GridPlane.YZ: a = l.y; b = l.z; h = l.x; break;
-            default: a = l.x; b = l.y; h = l.z; break;
-        }
+        float a = l.x, b = l.y, h = l.z;
         float ring = Mathf.Floor(Mathf.Sqrt(a * a + b * b) / radius) + 0.5f;
         float angle = Mathf.Atan2(b, a);
         if (angle < 0) angle += 2f * Mathf.PI;

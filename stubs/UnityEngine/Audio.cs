@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
         [NonSerialized] private bool playing;
 
         public bool isPlaying { get { return playing && clip != null; } }
@@ -47,7 +46,6 @@ namespace UnityEngine
         public string events = string.Empty;
         [NonSerialized] private float startedAt = -1f;
         [NonSerialized] private int nextEvent;
-        [NonSerialized] internal string state = string.Empty;
 
         private static readonly List<Animator> running = new List<Animator>();
 
@@ -66,11 +64,7 @@ namespace UnityEngine
             return new AnimatorStateInfo { length = list.Count > 0 ? list[list.Count - 1].time : 1f };
         }
 
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            state = stateName;
-            Restart();
-        }
+        public void Play(string stateName, int layer, float normalizedTime) { Restart(); }
 
         internal void Restart()
         {
@@ -108,6 +102,5 @@ namespace UnityEngine
         public void Play() { Engine.Print("particles: " + transform.position); }
         public void Emit(int count) { }
         public void Simulate(float t, bool withChildren, bool restart) { }
-        public void Stop() { }
     }
 }

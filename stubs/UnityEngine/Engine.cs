@@ -27,7 +27,7 @@ namespace UnityEngine
         private static readonly List<Behaviour> pendingStarts = new List<Behaviour>();
         private static readonly HashSet<Behaviour> started = new HashSet<Behaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<float, Object>> destroys = new List<KeyValuePair<float, Object>>();
+        private static readonly List<Object> destroys = new List<Object>();
         private static string pendingScene;
 
         public static float Time { get; private set; }
@@ -102,17 +102,6 @@ namespace UnityEngine
                         QueueStart(mb);
                     }
                 }
-            }
-        }
-
-        internal static void WakeComponent(Component c)
-        {
-            if (!(c is MonoBehaviour mb)) return;
-            Invoke(mb, "Awake");
-            if (mb.enabled)
-            {
-                Invoke(mb, "OnEnable");
-                QueueStart(mb);
             }
         }
 
@@ -203,10 +192,10 @@ namespace UnityEngine
 
         // ---- destroy ----
 
-        internal static void DestroyLater(Object obj, float delay)
+        internal static void DestroyLater(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
-            destroys.Add(new KeyValuePair<float, Object>(Time + delay, obj));
+            destroys.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -296,7 +285,6 @@ namespace UnityEngine
             RunCoroutines();
             Guard(() => AfterUpdate?.Invoke());
             Animator.Tick();
-            CallAll("LateUpdate");
             Physics.CheckTriggers();
             RunDestroys();
             Input.EndFrame();
@@ -355,9 +343,9 @@ namespace UnityEngine
 
         private static void RunDestroys()
         {
-            List<KeyValuePair<float, Object>> due = destroys.Where(d => d.Key <= Time + 1e-4f).ToList();
-            foreach (var d in due) destroys.Remove(d);
-            foreach (var d in due) DestroyNow(d.Value);
+            List<Object> due = destroys.ToList();
+            destroys.Clear();
+            foreach (Object d in due) DestroyNow(d);
         }
     }
 }

@@ -2,8 +2,9 @@
  * Stand-in for the Unity engine's serialized scenes and prefabs (not a Unity API): builds a
  * GameObject tree from a plain XML layout. <GameObject name active tag> nests children; any other
  * element is a component named by its type's simple name, whose attributes set its fields or
- * properties. Object fields take a path from the layout's root (or, in a scene, from a root
- * object's name), asset fields a Resources path, a Sprite "SHEET:NAME", a Shader a name.
+ * properties (the types the layouts use: bool, int, float, string, enums, Vector3, List<int>).
+ * Object fields take a path from the layout's root (or, in a scene, from a root object's name),
+ * a Sprite "SHEET:NAME", a Shader a name.
  */
 using System;
 using System.Collections;
@@ -144,35 +145,14 @@ namespace UnityEngine
                 fixups.Add(resolve => set(Reference(type, text, resolve)));
                 return;
             }
-            Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-            if (element != null)
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
-                string[] items = text.Length == 0 ? new string[0] : text.Split(',').Select(s => s.Trim()).ToArray();
-                if (IsVector(element)) items = Regroup(items, element == typeof(Vector2) ? 2 : element == typeof(Vector3) ? 3 : 4);
-                Func<Func<string, GameObject>, IList> make = resolve =>
-                {
-                    IList list = type.IsArray ? Array.CreateInstance(element, items.Length) : (IList)Activator.CreateInstance(type);
-                    for (int i = 0; i < items.Length; i++)
-                    {
-                        object v = IsSceneReference(element) ? Reference(element, items[i], resolve) : Parse(element, items[i]);
-                        if (type.IsArray) list[i] = v; else list.Add(v);
-                    }
-                    return list;
-                };
-                if (IsSceneReference(element)) fixups.Add(resolve => set(make(resolve)));
-                else set(make(null));
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (string item in text.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0)) list.Add(Parse(type.GetGenericArguments()[0], item));
+                set(list);
                 return;
             }
             set(Parse(type, text));
-        }
-
-        private static bool IsVector(Type t) { return t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color); }
-
-        private static string[] Regroup(string[] items, int n)
-        {
-            var groups = new List<string>();
-            for (int i = 0; i + n <= items.Length; i += n) groups.Add(string.Join(",", items.Skip(i).Take(n)));
-            return groups.ToArray();
         }
 
         private static bool IsSceneReference(Type t)
@@ -184,7 +164,6 @@ namespace UnityEngine
         {
             if (path.Length == 0) return null;
             GameObject go = resolve(path);
-            if (go == null && type == typeof(GameObject)) go = Resources.Load<GameObject>(path);
             if (go == null) throw new InvalidDataException("No object " + path);
             if (type == typeof(GameObject)) return go;
             return go.GetComponent(type) ?? throw new InvalidDataException("No " + type.Name + " on " + path);
@@ -197,17 +176,12 @@ namespace UnityEngine
             if (type == typeof(string)) return text;
             if (type == typeof(int)) return int.Parse(text, CultureInfo.InvariantCulture);
             if (type == typeof(float)) return F(text);
-            if (type == typeof(double)) return double.Parse(text, CultureInfo.InvariantCulture);
-            if (type == typeof(long)) return long.Parse(text, CultureInfo.InvariantCulture);
             if (type == typeof(bool)) return bool.Parse(text);
             if (type.IsEnum) return Enum.Parse(type, text);
-            if (IsVector(type) || type == typeof(Quaternion))
+            if (type == typeof(Vector3))
             {
                 float[] n = text.Split(',').Select(F).ToArray();
-                if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
-                if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
-                if (type == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
-                return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
+                return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
             }
             if (text.Length == 0) return null;
             if (type == typeof(Sprite))
@@ -217,11 +191,6 @@ namespace UnityEngine
                     ?? throw new InvalidDataException("No sprite " + text);
             }
             if (type == typeof(Shader)) return Shader.Find(text);
-            if (type == typeof(Material)) return new Material(Shader.Find("Standard")) { name = text };
-            if (typeof(Object).IsAssignableFrom(type))
-            {
-                return Resources.Load(text, type) ?? throw new InvalidDataException("No asset " + text);
-            }
             throw new InvalidDataException("Cannot set a " + type.Name + " from a layout");
         }
     }

@@ -32,7 +32,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, string> values = new Dictionary<string, string>();
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static string GetString(string key) { return values.TryGetValue(key, out string v) ? v : string.Empty; }
-        public static void SetString(string key, string value) { values[key] = value; }
         internal static void Clear() { values.Clear(); }
     }
 
@@ -122,13 +121,7 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
-    }
-
-    public interface IAchievement
-    {
-        string id { get; }
     }
 }
 

@@ -32,7 +32,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -41,8 +40,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
-        public static void Destroy(Object obj) { Engine.DestroyLater(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.DestroyLater(obj, t); }
+        public static void Destroy(Object obj) { Engine.DestroyLater(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
 
         public static Object FindObjectOfType(Type type)
@@ -55,8 +53,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -67,10 +63,7 @@ namespace UnityEngine
         [NonSerialized] internal bool activeSelfFlag = true;
         [NonSerialized] internal bool isTemplate;
         [NonSerialized] internal bool awoken;
-        [NonSerialized] internal string layoutPath;
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -172,39 +165,21 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.owner = this;
             components.Add(c);
-            if (activeInHierarchy && awoken) Engine.WakeComponent(c);
             return c;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
+        // Every caller passes DontRequireReceiver, so a message without a receiver is dropped.
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            if (!activeInHierarchy) return;
-            bool received = Messages.Send(this, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
+            if (activeInHierarchy) Messages.Send(this, methodName, value);
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
             if (!activeInHierarchy) return;
-            bool received = false;
             foreach (GameObject go in Engine.Subtree(this).ToList())
             {
-                if (go.activeInHierarchy) received |= Messages.Send(go, methodName, value);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+                if (go.activeInHierarchy) Messages.Send(go, methodName, null);
             }
         }
     }
@@ -250,7 +225,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public override string name
         {
@@ -258,18 +232,10 @@ namespace UnityEngine
             set { if (owner != null) owner.name = value; else base.name = value; }
         }
 
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { owner.BroadcastMessage(methodName, value); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component

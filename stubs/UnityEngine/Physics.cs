@@ -232,7 +232,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material[] sharedMaterials = { new Material(Shader.Find("Standard")) };
 
         [NonSerialized] private bool ownMaterials;

@@ -21,7 +21,7 @@ namespace UnityEngine
 
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         private static readonly Dictionary<string, Sprite[]> sheets = new Dictionary<string, Sprite[]>();
-        private static readonly string[] extensions = { ".xml", ".txt", ".wav", ".png", ".controller" };
+        private static readonly string[] extensions = { ".xml", ".wav", ".png", ".controller" };
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -29,11 +29,7 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             string file = extensions.Select(e => Path.Combine(Root, path + e)).FirstOrDefault(File.Exists);
-            if (file == null)
-            {
-                if (type == typeof(Sprite) || type == typeof(Object)) return LoadAll<Sprite>(Path.GetDirectoryName(path)).FirstOrDefault(s => s.name == Path.GetFileName(path));
-                return null;
-            }
+            if (file == null) return null;
             string key = file + "|" + (file.EndsWith(".xml") ? type.FullName : "");
             if (cache.TryGetValue(key, out Object cached)) return type.IsInstanceOfType(cached) ? cached : null;
             Object asset = LoadFile(file, type);
@@ -52,7 +48,6 @@ namespace UnityEngine
                 case ".wav": return new AudioClip();
                 case ".png": return new Texture2D();
                 case ".controller": return new RuntimeAnimatorController();
-                case ".txt": return LoadSheet(file).FirstOrDefault();
             }
             using (XmlReader reader = XmlReader.Create(file))
             {
@@ -89,12 +84,8 @@ namespace UnityEngine
             {
                 string rel = Path.GetRelativePath(Root, file);
                 rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length).Replace('\\', '/');
-                if (file.EndsWith(".txt")) all.AddRange(LoadSheet(file).Where(type.IsInstanceOfType));
-                else
-                {
-                    Object o = Load(rel, type);
-                    if (o != null) all.Add(o);
-                }
+                Object o = Load(rel, type);
+                if (o != null) all.Add(o);
             }
             return all.ToArray();
         }
@@ -111,10 +102,7 @@ namespace UnityEngine
 
     public class Texture2D : Texture { }
 
-    public class AudioClip : Object
-    {
-        public float length;
-    }
+    public class AudioClip : Object { }
 
     public class RuntimeAnimatorController : Object { }
 }

@@ -17,17 +17,11 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent
-        {
-            get { return parentT; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent { get { return parentT; } }
 
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -101,11 +95,7 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
@@ -123,8 +113,6 @@ namespace UnityEngine
         }
 
         private static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
 
         public void LookAt(Vector3 worldPosition)
         {

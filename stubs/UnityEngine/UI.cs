@@ -12,8 +12,7 @@ namespace UnityEngine.UI
 {
     public class VertexHelper
     {
-        internal int vertexCount;
-        public void Clear() { vertexCount = 0; }
+        public void Clear() { }
     }
 
     public class Graphic : MonoBehaviour
@@ -21,10 +20,7 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public bool raycastTarget = true;
 
-        protected virtual void OnPopulateMesh(VertexHelper vh)
-        {
-            vh.vertexCount = 4;
-        }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
     }
 
     public class Image : Graphic
