@@ -96,15 +96,19 @@ public class PlayroomSideTests
         Assert.True(GameData.Instance.GetEventFlg("FLG_EXHIBITION_II_PUZZLE_CLEAR"));
         Assert.Empty(s.Errors);
 
-        var h = Session.In("EXHIBITIONII");
-        GameData.Instance.AddPayMagatama(5);   // paid magatama come only by purchase
+        // One free magatama from the warehouse, the rest paid: the free one goes first.
+        var h = Session.InWarehouse();
+        h.Play("tap " + W + "MAGATAMA_WAREHOUSE_1\nwait 2");
+        h.Door(W + "EVENT_WAREHOUSE_TO_EXHIBITIONII");
+        GameData.Instance.AddPayMagatama(6);   // paid magatama come only by purchase
         h.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_PUZZLE\nwait 1\ntap " + P + "Hint\ntap SpecialCanvas/PREFAB_PUZZLE2_HINT_POP(Clone)/NO");
         Assert.DoesNotContain("HINT_POP", h.Play("show SpecialCanvas"));
         h.Play("tap " + P + "Back\nwait 1");
         Assert.DoesNotContain("PREFAB_PUZZLE_2", h.Play("show EventCanvas"));
         h.Play("tap " + Session.ExhibitionII + "EVENT_EXHIBITION_II_PUZZLE\nwait 1\ntap " + P + "Hint");
         string spent = h.Play("tap SpecialCanvas/PREFAB_PUZZLE2_HINT_POP(Clone)/YES\nwait 5");
-        Assert.Contains("server: magatama 0", spent);
+        Assert.Contains("server: magatama 2", spent);
+        Assert.Equal(0, GameData.Instance.savedata.freeMagatama);
         Assert.True(GameData.Instance.GetEventFlg("FLG_EXHIBITION_II_PUZZLE_CLEAR"));
         Assert.Empty(h.Errors);
     }
