@@ -37,7 +37,7 @@ public class ArchiveDetailScript : MonoBehaviour {
     private void SetPageBtn() {
         if (page == 0) {
             PrevBtnObj.SetActive(false);
-            NextBtnObj.SetActive(true);
+            NextBtnObj.SetActive(1 < maxPage);
         } else if (maxPage == page + 1) {
             PrevBtnObj.SetActive(true);
             NextBtnObj.SetActive(false);

@@ -158,7 +158,7 @@ public class EndingScript : MonoBehaviour {
 	void DispNextBtn(float f=4.0f){
 		Observable.Timer(TimeSpan.FromSeconds(f)).Subscribe(_ => { 
 			_nextBtn.SetActive(true);
-		});
+		}).AddTo(this);
 	}
 
 	void InitResult(){
@@ -275,7 +275,7 @@ public class EndingScript : MonoBehaviour {
 			Observable.Timer(TimeSpan.FromSeconds(4.0)).Subscribe(_ => 
 				{
 					Destroy(_contentsObj.transform.FindChild((_nowPage-1).ToString()).gameObject);
-				});
+				}).AddTo(this);
 
 			if(!String.IsNullOrEmpty(choiceSeMap[_nowPage.ToString()]))
 			{

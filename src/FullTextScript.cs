@@ -5,8 +5,17 @@ using UniRx;
 
 public class FullTextScript : MonoBehaviour
 {
+    private bool isClosing = false;
+
     public void OnNext()
     {
+        // 閉じている途中なら何もしない
+        if (isClosing)
+        {
+            return;
+        }
+        isClosing = true;
+
         // アニメーションしてポップ閉じる
         var animator = this.GetComponent<Animator>();
         animator.Play("Anim_full_text_end", 0, 0.0f);

@@ -73,11 +73,6 @@ public class GimmickHousGGIScript : MonoBehaviour
 
         _dummy.SetActive(true);
 
-        Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(_ =>
-        {
-            this.ActionMiss();
-        });
-
         if (GameData.Instance.GetFishSelectDataList().Count == 3)
         {
             _dummy.SetActive(true);
@@ -91,6 +86,11 @@ public class GimmickHousGGIScript : MonoBehaviour
 
             return;
         }
+
+        Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(_ =>
+        {
+            this.ActionMiss();
+        });
     }
 
     /**

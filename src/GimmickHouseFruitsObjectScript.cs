@@ -69,6 +69,11 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
 
     void OnDraggingEnd(DragInfo dragInfo)
     {
+        if (!beingDragged)
+        {
+            return;
+        }
+
         this.beingDragged = false;
         SoundManager.Instance.PlaySE(define.SoundSelectItem);
 

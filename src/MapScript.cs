@@ -14,13 +14,15 @@ public class MapScript : MonoBehaviour
 
     void Start()
     {
-		var floorStr = "1";
+		var floorStr = "F1";
 		GameObject floorObj = GameObject.Instantiate( Resources.Load<GameObject>("Prefab/UI/MAP_"+floorStr), Vector3.zero , Quaternion.identity );
 		floorObj.transform.SetParent(this.transform, false);
 		floorObj.name = "MAP_"+floorStr;
 
 		// 現在地のボタン非活性化
+		if(null != this.transform.FindChild("MAP_"+floorStr+"/"+GameData.GetInstance().GetNowPlaceKey())){
 		( this.transform.FindChild("MAP_"+floorStr+"/"+GameData.GetInstance().GetNowPlaceKey()).GetComponent<Button>() ).interactable = false;
+		}
 
 		if( floorStr.Equals("F1")) {
 			now_floor_num = F1;

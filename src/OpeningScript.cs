@@ -99,7 +99,7 @@ public class OpeningScript : MonoBehaviour
 		.Subscribe(_ =>
 		{
 			_nextBtn.SetActive(true);
-		});
+		}).AddTo(this);
 	}
 
 	/// <summary>
@@ -188,7 +188,7 @@ public class OpeningScript : MonoBehaviour
 		.Subscribe(_ =>
 		{
 			Destroy(_contentsObj.transform.FindChild((_nowPage - 1).ToString()).gameObject);
-		});
+		}).AddTo(this);
 		if (!string.IsNullOrEmpty(seMap[_nowPage.ToString()]))
 		{
 			SoundManager.Instance.PlaySE(seMap[_nowPage.ToString()]);

@@ -12,6 +12,7 @@ public class PortraitLadyGhost : MonoBehaviour {
 	void Update () {
 
 		if(null == cameraObj){
+			cameraObj = GameObject.Find("CameraObject");
 			return;	// 初回はカメラの生成タイミングの問題で
 		}
 

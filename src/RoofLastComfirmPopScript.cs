@@ -57,12 +57,14 @@ public class RoofLastComfirmPopScript : MonoBehaviour
 
 		if (Application.systemLanguage == SystemLanguage.Japanese)
 		{
+			_titleObj.GetComponent<Text> ().text = titleStr;
 			_textObj.GetComponent<Text> ().text = textStr;
 			SetAtlasSprite.SetSprite(_yesBtn, "UI/UIAtlas", "btn_yes", true);
 			SetAtlasSprite.SetSprite(_noBtn, "UI/UIAtlas", "btn_no", true);
 		}
 		else
 		{
+			_titleObj.GetComponent<Text> ().text = titleStrEng;
 			_textObj.GetComponent<Text> ().text = textStrEng;
 			SetAtlasSprite.SetSprite(_yesBtn, "UI/UIAtlas", "btn_yes_english", true);
 			SetAtlasSprite.SetSprite(_noBtn, "UI/UIAtlas", "btn_no_english", true);

@@ -31,7 +31,7 @@ public class SwipeWindowScript : MonoBehaviour {
 	{
 		Ray ray = this.camera.ScreenPointToRay( dragInfo.pos );
 		RaycastHit hitInfo;
-		if( Physics.Raycast( ray, out hitInfo, Mathf.Infinity ) )
+		if( Physics.Raycast( ray, out hitInfo, Mathf.Infinity ) && hitInfo.collider.gameObject.transform == transform )
 		{
 			SoundManager.Instance.PlaySE(define.SoundSqueaking);
 			this.beingDragged = true;

@@ -2,7 +2,8 @@
  * Stand-in for UniRx: Observable.Timer calls its subscriber once, on the frame loop, after that
  * much simulated time; Subscribe returns an IDisposable that cancels it. Pending timers belong to
  * a MainThreadDispatcher object, made on first use and kept across scene loads; destroying that
- * object drops what is pending, and the next timer makes a new one.
+ * object drops what is pending, and the next timer makes a new one. AddTo(component) disposes a
+ * subscription when the component's object is destroyed.
  */
 using System;
 using System.Collections.Generic;
@@ -31,6 +32,21 @@ namespace UniRx
             public void OnError(Exception error) { Debug.LogException(error); }
             public void OnCompleted() { }
         }
+    }
+
+    public static class DisposableExtensions
+    {
+        public static IDisposable AddTo(this IDisposable disposable, Component component)
+        {
+            component.gameObject.AddComponent<ObservableDestroyTrigger>().disposable = disposable;
+            return disposable;
+        }
+    }
+
+    internal class ObservableDestroyTrigger : MonoBehaviour
+    {
+        internal IDisposable disposable;
+        private void OnDestroy() { disposable.Dispose(); }
     }
 
     internal class TimerObservable : IObservable<long>
