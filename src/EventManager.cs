@@ -85,7 +85,7 @@ public class EventManager : MonoBehaviour
 
 		var dic = GameData.Instance.GetSceneDic();
 
-		if (string.Empty == dic [GameData.Instance.SceneString].roomName) {
+		if (string.Empty == dic [sceneName].roomName) {
 			return true;
 		}
 
@@ -1264,6 +1264,7 @@ public class EventManager : MonoBehaviour
                     LoadScene(dic[no],color);
                 }
                 else {
+                    LoadScene(dic[no], string.Empty);
                 }
                 break;
             }
@@ -1451,12 +1452,12 @@ public class EventManager : MonoBehaviour
     void DisplayTouchText(string msg, string prm)
     {
         TouchMsgObj.SetActive(true);
+        TouchMsgObj.transform.FindChild("Text").GetComponent<Text>().text = msg;
         if (prm.Equals("Not"))
         {
             TouchMsgObj.transform.FindChild("Next").gameObject.SetActive(false);
             AdvanceEvent();
         }
-        TouchMsgObj.transform.FindChild("Text").GetComponent<Text>().text = msg;
         
     }
 

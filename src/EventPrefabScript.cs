@@ -27,7 +27,7 @@ public class EventPrefabScript : MonoBehaviour {
 		}
 
 		Handheld.Vibrate();
-		VibrateScript.vibrate (5);
+		VibrateScript.vibrate ((int)time);
 	}
 
 	public void ShakeCamera(){

@@ -466,6 +466,7 @@ public class GameData : MonoBehaviour
 			savedata.readFileDic[item] = false;
 		}
 		savedata.fishSelectList.Clear();
+		dataManager.SaveData(false);
 	}
 
 	//フリーマガタマの初期化
@@ -520,6 +521,7 @@ public class GameData : MonoBehaviour
 	{
 		if (archiveDataDic.ContainsKey (fileName)) {
 			savedata.hasArchiveDic [fileName] = true;
+			dataManager.SaveData(false);
 			foreach (bool flg in savedata.hasArchiveDic.Values) {
 				if (!flg) {
 					return;
@@ -553,6 +555,7 @@ public class GameData : MonoBehaviour
 		//キーがあるかチェック
 		if (archiveDataDic.ContainsKey (fileName)) {
 			savedata.hasArchiveDic [fileName] = false;
+			dataManager.SaveData(false);
 			
 		}
 	}

@@ -110,11 +110,17 @@ public class SoundManager : MonoBehaviour
         else
         {
             // While the source is playing, a call with the current clip's name does nothing, so
-            // repeated calls do not restart the track. A different name switches the clip and
-            // restarts playback.
+            // repeated calls do not restart the track. "stop" stops it, an empty name clears the
+            // clip, and a different name switches the clip and restarts playback.
             if (roomAudioSource.clip.name != bgmName)
             {
-                roomAudioSource.clip = audioClips[bgmName];
+                if (bgmName.Equals("stop"))
+                {
+                    //BGM停止
+                    roomAudioSource.Stop();
+                    return;
+                }
+                roomAudioSource.clip = string.Empty.Equals(bgmName) ? null : audioClips[bgmName];
                 if(GameData.Instance.IsBGM)
                 {
                 roomAudioSource.Play();
@@ -196,8 +202,7 @@ public class SoundManager : MonoBehaviour
         else
         {
             // While the source is playing, an empty name or "null" clears the clip and silences
-            // the source. "stop" keeps the clip and plays it again from its start, and any other
-            // name switches tracks.
+            // the source. "stop" stops it, and any other name switches tracks.
             if (bgmAudioSource.clip.name != bgmName)
             {
                 if(string.Empty.Equals(bgmName))
@@ -211,6 +216,8 @@ public class SoundManager : MonoBehaviour
                 else if (bgmName.Equals("stop"))
                 {
                     //BGM停止
+                    bgmAudioSource.Stop();
+                    return;
                 }
                 else
                 {
@@ -234,8 +241,6 @@ public class SoundManager : MonoBehaviour
     // ランダムSEの再生
     public void PlayRandomSE(string seName, float vol)
     {
-        // This method has no IsSE check, so ambient effects play even when sound effects are
-        // turned off.
         randomAudioSource.volume = vol;
 
         if (!audioClips.ContainsKey(seName))
@@ -243,7 +248,10 @@ public class SoundManager : MonoBehaviour
             Debug.Log(seName + "という名前のSEがありません");
             return;
         }
+        if(GameData.Instance.IsSE)
+        {
         randomAudioSource.PlayOneShot(audioClips[seName]);
+        }
     }
 
     // 部屋BGMフェードアウト
