@@ -24,7 +24,7 @@ public class ArchiveDetailScript : MonoBehaviour {
 
         if (text.Contains(",")) {
             PageBtnObj.SetActive(true);
-            textArray = text.ToString().Split( new string[]{",\n"},  StringSplitOptions.None);
+            textArray = text.Split( new string[]{",\n"},  StringSplitOptions.None);
             maxPage = textArray.Length;
             PageBtnObj.GetComponentInChildren<Text>().text = (page + 1).ToString() + "/" + maxPage.ToString();
             this.GetComponentInChildren<Text>().text = textArray[page];

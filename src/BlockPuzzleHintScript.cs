@@ -11,7 +11,7 @@ public class BlockPuzzleHintScript : MonoBehaviour {
 
 		GameObject blockpuzzlegard = Resources.Load<GameObject>("Prefabs/Portrait/PREFAB_BLOCK_PUZZLE_GARD");
 
-		GameObject obj = Instantiate(blockpuzzlegard, blockpuzzlegard.transform.position, blockpuzzlegard.transform.rotation) as GameObject;
+		GameObject obj = Instantiate(blockpuzzlegard, blockpuzzlegard.transform.position, blockpuzzlegard.transform.rotation);
 		// The name must stay equal to the last part of the path that OnMagatamaNo uses to find and
 		// destroy it.
 		obj.name = "PREFAB_BLOCK_PUZZLE_GARD";

@@ -31,7 +31,7 @@ public class BlockPuzzleScript : MonoBehaviour {
 			// 小ヒントのポップアップを読み込む
 			targetObj = Resources.Load("Prefabs/Portrait/PREFAB_PUZZLE_HINT_POP")as GameObject;
 		}
-		GameObject newObj = Instantiate(targetObj, targetObj.transform.position, targetObj.transform.rotation) as GameObject;
+		GameObject newObj = Instantiate(targetObj, targetObj.transform.position, targetObj.transform.rotation);
 		newObj.transform.SetParent(GameObject.Find ("SpecialCanvas").transform, false);
 	}
 }

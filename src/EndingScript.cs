@@ -73,7 +73,7 @@ public class EndingScript : MonoBehaviour {
 		GameObject.Find ("AdfurikunUtility").gameObject.GetComponent<AdfurikunManager> ().HideAdfurikunBannerAd (1);
 
 
-		GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero,Quaternion.identity );
+		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero,Quaternion.identity );
 		obj.name = "FADE_IN";
 		obj.transform.SetParent(GameObject.Find ("SpecialCanvas").transform,false);
 		obj.GetComponent<Animator>().speed = 0.5f;
@@ -99,7 +99,7 @@ public class EndingScript : MonoBehaviour {
 	}
 
 	void OnDestroy(){
-		GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero,Quaternion.identity );
+		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero,Quaternion.identity );
 		obj.name = "FADE_IN";
 		obj.transform.SetParent(GameObject.Find ("UICanvas").transform,false);
 		obj.GetComponent<Animator>().speed = 0.5f;
@@ -170,13 +170,13 @@ public class EndingScript : MonoBehaviour {
 			_resultObj.GetComponent<Animator>().Play("Anim_ending_result",0,0f);
 		}
 		if (Application.systemLanguage == SystemLanguage.Japanese) {
-			_resultObj.transform.FindChild("EdKind").gameObject.GetComponent<Text>().text = "エンディング"+_edNo.ToString().ToUpper();
+			_resultObj.transform.FindChild("EdKind").gameObject.GetComponent<Text>().text = "エンディング"+_edNo.ToUpper();
 			_resultObj.transform.FindChild("EdTitle").gameObject.GetComponent<Text>().text = edTitleDic[_edNo];
 			_resultObj.transform.FindChild("Text").gameObject.GetComponent<Text>().text = "エンディング「"+edTitleDic[_edNo]+"」が\nおもいでに追加されました";
 
 			SetAtlasSprite.SetSprite (_resultObj.transform.FindChild ("BtnGroup/BackTitle").gameObject, "UI/UIAtlas", "btn_title"); // タイトルボタン
 		}else{
-			_resultObj.transform.FindChild("EdKind").gameObject.GetComponent<Text>().text = "Ending No."+_edNo.ToString().ToUpper();
+			_resultObj.transform.FindChild("EdKind").gameObject.GetComponent<Text>().text = "Ending No."+_edNo.ToUpper();
 			_resultObj.transform.FindChild("EdTitle").gameObject.GetComponent<Text>().text = edTitleDicEnglish[_edNo];
 			_resultObj.transform.FindChild("Text").gameObject.GetComponent<Text>().text = "Ending "+edTitleDicEnglish[_edNo]+" has been \n added to 'Memories'.";				
 			SetAtlasSprite.SetSprite (_resultObj.transform.FindChild ("BtnGroup/BackTitle").gameObject, "UI/UIAtlas", "btn_title_english"); // タイトルボタン				
@@ -200,7 +200,7 @@ public class EndingScript : MonoBehaviour {
 	}
 
 	void fadeout(){
-		GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WHITE_DELETE"), Vector3.zero, Quaternion.identity);
+		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WHITE_DELETE"), Vector3.zero, Quaternion.identity);
 		obj.name = "FADE_OUT";
 		obj.transform.SetParent(GameObject.Find ("SpecialCanvas").transform,false);
 
@@ -260,7 +260,7 @@ public class EndingScript : MonoBehaviour {
 
 			// 次のページにする
 			_nowPage++;
-			GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/ED/PREFAB_ENDING_PAGE"), Vector3.zero, Quaternion.identity);
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/ED/PREFAB_ENDING_PAGE"), Vector3.zero, Quaternion.identity);
 			obj.name = _nowPage.ToString();
 			obj.transform.SetParent(_contentsObj.transform, false);
 			obj.GetComponent<Animator>().speed = 0.2f;
@@ -284,7 +284,7 @@ public class EndingScript : MonoBehaviour {
 
 			// 最後のシーン移行の最後だったらフェード
 			if(_nowPage == 6 && _edNo.Equals("2")){
-				GameObject obj2 = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero,Quaternion.identity );
+				GameObject obj2 = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero,Quaternion.identity );
 				obj2.name = "FADE_OUT";
 				obj2.transform.SetParent(GameObject.Find ("SpecialCanvas").transform,false);
 				obj2.GetComponent<Animator>().speed = 0.2f;

@@ -138,14 +138,14 @@ public class EventManager : MonoBehaviour
         }
         else
         {
-			GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, (float)(dic [GameData.Instance.SceneString].cameraRotate), 0.0f);
+			GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, dic [GameData.Instance.SceneString].cameraRotate, 0.0f);
 
 			SetSpecialCameraAngles ();
 
             PanoramaView.transform.FindChild("Sphere").BroadcastMessage("SetSceneTexture", SendMessageOptions.DontRequireReceiver);
 
             if (GameData.Instance.GetNowPlaceKey().Equals("Crucifixion")) {
-				GameObject effectObj = Instantiate (Resources.Load<GameObject> ("Prefabs/Crucifixion/PREFAB_RAIN"), Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject effectObj = Instantiate (Resources.Load<GameObject> ("Prefabs/Crucifixion/PREFAB_RAIN"), Vector3.zero, Quaternion.identity);
                 effectObj.name = "PREFAB_RAIN";
                 effectObj.transform.SetParent(GameObject.Find("UICanvas").transform,false);
                 effectObj.transform.SetAsFirstSibling();
@@ -159,7 +159,7 @@ public class EventManager : MonoBehaviour
         }
         else if (string.Empty != dic[GameData.Instance.SceneString].touchPrefabName)
         {
-            GameObject touchObj = Instantiate(Resources.Load<GameObject>("Prefabs/Touch/" + dic[GameData.Instance.SceneString].touchPrefabName), Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject touchObj = Instantiate(Resources.Load<GameObject>("Prefabs/Touch/" + dic[GameData.Instance.SceneString].touchPrefabName), Vector3.zero, Quaternion.identity);
             touchObj.transform.SetParent(this.PanoramaView.transform,false);
             touchObj.name = dic[GameData.Instance.SceneString].touchPrefabName;
         }
@@ -245,19 +245,19 @@ public class EventManager : MonoBehaviour
 
 		if(GameData.Instance.GetNowPlaceKey().Equals("Warehouse")) {
 			if( arg.Equals("Playroom")) {
-				GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, (float)(200.0f), 0.0f);
+				GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, 200.0f, 0.0f);
 			}
 		} else 	if(GameData.Instance.GetNowPlaceKey().Equals("Playroom")) {
 				if (arg.Equals ("Dogroom")) {
-					GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, (float)(290.0f), 0.0f);
+					GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, 290.0f, 0.0f);
 				} else if (arg.Equals ("Crucifixion")) {
-					GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, (float)(200.0f), 0.0f);
+					GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, 200.0f, 0.0f);
 				} else if (arg.Equals ("Portrait")) {
-					GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, (float)(115.0f), 0.0f);
+					GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, 115.0f, 0.0f);
 				}
 		} else 	if(GameData.Instance.GetNowPlaceKey().Equals("ExhibitionI")) {
 			if (arg.Equals ("Warehouse")) {
-				GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, (float)(180.0f), 0.0f);
+				GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, 180.0f, 0.0f);
 			}
 		}
 	}
@@ -278,51 +278,51 @@ public class EventManager : MonoBehaviour
         {
             if (string.Empty != arg)
             {
-                userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+                userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
             }
         }
         else if (GameData.Instance.GetNowPlaceKey().Equals("House"))
         {
             if (string.Empty != arg)
             {
-                userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+                userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
             }
         }
 		else if (GameData.Instance.GetNowPlaceKey().Equals("BusStop"))
 		{
 			if (string.Empty != arg)
 			{
-				userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+				userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
 			}
 		}
 		else if (GameData.Instance.GetNowPlaceKey().Equals("Park"))
 		{
 			if (string.Empty != arg)
 			{
-				userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+				userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
 			}
 		}
 		else if (GameData.Instance.GetNowPlaceKey().Equals("Police"))
 		{
 			if (string.Empty != arg)
 			{
-				userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+				userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
 			}
 		}
 		else if (GameData.Instance.GetNowPlaceKey().Equals("Roof"))
 		{
 			if (string.Empty != arg)
 			{
-				userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+				userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
 			}
 		}
         else if (GameData.Instance.GetNowPlaceKey().Equals("ExhibitionI"))
         {
-            userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN"), Vector3.zero, Quaternion.identity) as GameObject;
+            userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN"), Vector3.zero, Quaternion.identity);
 		}
 		else if (arg.Equals(define.SceneOptNewGame))
 		{
-			userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN"), Vector3.zero, Quaternion.identity) as GameObject;
+			userObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN"), Vector3.zero, Quaternion.identity);
 			userObj.transform.SetParent(GameObject.Find("SpecialCanvas").transform, false);
 			return;
 		}
@@ -645,7 +645,7 @@ public class EventManager : MonoBehaviour
     {
         MsgObj.SetActive(false);
         ItemObj.SetActive(false);
-        var prams = ((string)allPram).ToString().Split(new[] { ',' });
+        var prams = allPram.Split(new[] { ',' });
         List<string> prmList = new List<string>();
         prmList.AddRange(prams);
         
@@ -790,7 +790,7 @@ public class EventManager : MonoBehaviour
             return;
         }
 
-        var prefabs = ((string)changePrefabs).ToString().Split(new[] { ',' });
+        var prefabs = changePrefabs.Split(new[] { ',' });
         List<string> prefabList = new List<string>();
         prefabList.AddRange(prefabs);
         
@@ -954,12 +954,12 @@ public class EventManager : MonoBehaviour
         if (null != Resources.Load<GameObject>("Prefabs/" + placeKey + "/" + AddPrefabName))
         {
             GameObject effectObjLoader = Resources.Load<GameObject>("Prefabs/" + placeKey + "/" + AddPrefabName);
-            effectObj = Instantiate(effectObjLoader, effectObjLoader.transform.position, effectObjLoader.transform.rotation) as GameObject;
+            effectObj = Instantiate(effectObjLoader, effectObjLoader.transform.position, effectObjLoader.transform.rotation);
         }
         else if (null != Resources.Load<GameObject>("Prefabs/Common/" + prefabName))
         {
             GameObject effectObjLoader = Resources.Load<GameObject>("Prefabs/Common/" + prefabName);
-            effectObj = Instantiate(effectObjLoader, effectObjLoader.transform.position, effectObjLoader.transform.rotation) as GameObject;
+            effectObj = Instantiate(effectObjLoader, effectObjLoader.transform.position, effectObjLoader.transform.rotation);
         }
         else {
             Debug.LogError("作成するプレハブがありません:Prefabs/" + placeKey + "/" + prefabName + " EVENT:" + eventKey + " NO:" + eventNo);
@@ -1105,7 +1105,7 @@ public class EventManager : MonoBehaviour
         {
             if (!GameData.Instance.SceneString.StartsWith("SCENE_OP_WAREHOUSE"))
             {
-                effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"), Vector3.zero, Quaternion.identity) as GameObject;
+                effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"), Vector3.zero, Quaternion.identity);
                 if (!IsSpecialEvent(sceneName))
                 {
                     SoundManager.Instance.PlaySE(define.SoundFootsteps, 0.5f);
@@ -1118,7 +1118,7 @@ public class EventManager : MonoBehaviour
         }
         else if (color.Equals("white"))
         {
-            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WAHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WAHITE"), Vector3.zero, Quaternion.identity);
         }
 
         if (null != effectObj) {
@@ -1309,10 +1309,10 @@ public class EventManager : MonoBehaviour
         GameObject effectObj = null;
         if (color.Equals("white"))
         {
-            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WAHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WAHITE"), Vector3.zero, Quaternion.identity);
         }
         else {
-            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"), Vector3.zero, Quaternion.identity) as GameObject;
+            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"), Vector3.zero, Quaternion.identity);
         }
             effectObj.name = "FADE_OUT";
             effectObj.transform.SetParent(GameObject.Find("UICanvas").transform, false);
@@ -1325,10 +1325,10 @@ public class EventManager : MonoBehaviour
 
         if (color.Equals("white"))
         {
-            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
         }
         else {
-            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN"), Vector3.zero, Quaternion.identity) as GameObject;
+            effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN"), Vector3.zero, Quaternion.identity);
         }
         effectObj.name = "FADE_IN";
         effectObj.transform.SetParent(GameObject.Find("UICanvas").transform, false);
@@ -1356,7 +1356,7 @@ public class EventManager : MonoBehaviour
 			return;
 		}
 
-		var prefabs = ((string)allPrefab).ToString().Split(new[] { ',' });
+		var prefabs = allPrefab.Split(new[] { ',' });
 		List<string> prefabList = new List<string>();
 		prefabList.AddRange(prefabs);
 
@@ -1472,7 +1472,7 @@ public class EventManager : MonoBehaviour
 
     void DisplayFullText(string msg)
     {
-        GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FULL_TEXT"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FULL_TEXT"), Vector3.zero, Quaternion.identity);
         effectObj.transform.SetParent(EventCanvas.transform, false);
         effectObj.name = "PREFAB_FULL_TEXT";
         effectObj.transform.FindChild("Text").GetComponent<Text>().text = msg;
@@ -1667,7 +1667,7 @@ public class EventManager : MonoBehaviour
         {
             if (string.Empty != dic[key])
             {
-                GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/ExhibitionII/PREFAB_SELECT_COMPLETE_POP"), Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/ExhibitionII/PREFAB_SELECT_COMPLETE_POP"), Vector3.zero, Quaternion.identity);
                 effectObj.name = "PREFAB_SELECT_COMPLETE_POP";
                 effectObj.transform.SetParent(GameObject.Find("UICanvas").transform, false);
                 return;
@@ -1750,9 +1750,9 @@ public class EventManager : MonoBehaviour
 
 		GameObject prefab = null;
 		if (GameData.Instance.GetEventFlg ("FLG_EXHIBITION_II_SET_BIG_FRAME")) {
-			prefab = Instantiate(Resources.Load<GameObject> ("Prefabs/ED/PREFAB_ED_BIG_FRAME"), Vector3.zero, Quaternion.identity) as GameObject;
+			prefab = Instantiate(Resources.Load<GameObject> ("Prefabs/ED/PREFAB_ED_BIG_FRAME"), Vector3.zero, Quaternion.identity);
 		} else {
-			prefab = Instantiate(Resources.Load<GameObject> ("Prefabs/ED/PREFAB_ED_ONE_FRAME"), Vector3.zero, Quaternion.identity) as GameObject;
+			prefab = Instantiate(Resources.Load<GameObject> ("Prefabs/ED/PREFAB_ED_ONE_FRAME"), Vector3.zero, Quaternion.identity);
 		}
 			
         prefab.name = "PREFAB_FRAME";
@@ -1788,7 +1788,7 @@ public class EventManager : MonoBehaviour
         TouchMsgObj.SetActive(false);
         EventCanvas.gameObject.BroadcastMessage("DestoryPrefab", SendMessageOptions.DontRequireReceiver);
 
-        GameObject effectObj = Instantiate(Resources.Load<GameObject> ("Prefabs/ED/PREFAB_ENDING"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject effectObj = Instantiate(Resources.Load<GameObject> ("Prefabs/ED/PREFAB_ENDING"), Vector3.zero, Quaternion.identity);
         effectObj.name = "PREFAB_ENDING";
         effectObj.transform.SetParent(GameObject.Find("UICanvas").transform, false);
     }
@@ -1796,7 +1796,7 @@ public class EventManager : MonoBehaviour
 	private void CreateEnding(string no) {
 		EventCanvas.gameObject.BroadcastMessage("DestoryPrefab", SendMessageOptions.DontRequireReceiver);
 
-		GameObject effectObj = Instantiate(Resources.Load<GameObject> ("Prefabs/ED/PREFAB_ENDING"), Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject effectObj = Instantiate(Resources.Load<GameObject> ("Prefabs/ED/PREFAB_ENDING"), Vector3.zero, Quaternion.identity);
 		effectObj.name = "PREFAB_ENDING";
 		effectObj.transform.SetParent(GameObject.Find("SpecialCanvas").transform, false);
 
@@ -1852,7 +1852,7 @@ public class EventManager : MonoBehaviour
         GameData.Instance.SetEventFlg("FLG_COMMON_FALL_DOLL");
         MsgObj.SetActive(false);
 
-        GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FALL_DOLL"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FALL_DOLL"), Vector3.zero, Quaternion.identity);
         effectObj.transform.SetParent(GameObject.Find("UICanvas").transform, false);
         effectObj.name = "PREFAB_FALL_DOLL";
     }
@@ -1925,7 +1925,7 @@ public class EventManager : MonoBehaviour
     {
         GameData.Instance.SetEventFlg("FLG_COMMON_CHILD");
 
-        GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_CHILD"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_CHILD"), Vector3.zero, Quaternion.identity);
         effectObj.transform.SetParent(GameObject.Find("UICanvas").transform, false);
         effectObj.name = "PREFAB_CHILD";
     }
@@ -1934,7 +1934,7 @@ public class EventManager : MonoBehaviour
     {
         GameData.Instance.SetEventFlg("FLG_COMMON_TELL");
 
-        GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_TELL"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject effectObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_TELL"), Vector3.zero, Quaternion.identity);
         effectObj.transform.SetParent(GameObject.Find("UICanvas").transform, false);
         effectObj.name = "PREFAB_TELL";
         GameData.Instance.CanTouchFlg = false;

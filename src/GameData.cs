@@ -958,7 +958,7 @@ public class GameData : MonoBehaviour
 	public void SetPictureDic (string no, string picture)
 	{
 		if (savedata.pictureDic.ContainsKey (no)) {
-			savedata.pictureDic [no.ToString()] = picture;
+			savedata.pictureDic [no] = picture;
 			dataManager.SaveData(false);
 		}
 

@@ -146,7 +146,7 @@ public class MovingGameScript : MonoBehaviour {
 
 		SoundManager.Instance.PlaySE(define.SoundOpenMenu, 0.5f);
 		
-		var prefab = Instantiate(Resources.Load<GameObject>("Prefabs/ExhibitionII/PREFAB_PUZZLE_2"),Vector3.zero,Quaternion.identity) as GameObject;
+		var prefab = Instantiate(Resources.Load<GameObject>("Prefabs/ExhibitionII/PREFAB_PUZZLE_2"),Vector3.zero,Quaternion.identity);
 		prefab.name = "PREFAB_PUZZLE_2";
 		prefab.transform.SetParent(GameObject.Find("EventCanvas").transform,false);
 		Destroy(this.gameObject);
@@ -174,7 +174,7 @@ public class MovingGameScript : MonoBehaviour {
 			prefab = Resources.Load<GameObject>("Prefabs/ExhibitionII/PREFAB_PUZZLE2_HINT_POP");
 		}
 		
-		GameObject NewObj = Instantiate(prefab,prefab.transform.position,prefab.transform.rotation)as GameObject;
+		GameObject NewObj = Instantiate(prefab,prefab.transform.position,prefab.transform.rotation);
 		NewObj.transform.SetParent(GameObject.Find("SpecialCanvas").transform,false);
 	}
 }

@@ -46,7 +46,7 @@ public class OpeningScript : MonoBehaviour
 		SoundManager.Instance.PlayBGM(define.SoundOPBGM);
 
 		// フェードパネル設置
-		GameObject fadePanel = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject fadePanel = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
 		fadePanel.name = "FADE_IN";
 		fadePanel.transform.SetParent(GameObject.Find("SpecialCanvas").transform, false);
 		fadePanel.GetComponent<Animator>().speed = 0.5F;
@@ -63,7 +63,7 @@ public class OpeningScript : MonoBehaviour
 	void OnDestroy()
 	{
 		// フェードパネル設置
-		GameObject fadePanel = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject fadePanel = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
 		fadePanel.name = "FADE_IN";
 		fadePanel.transform.SetParent(GameObject.Find("UICanvas").gameObject.transform, false);
 		fadePanel.GetComponent<Animator>().speed = 0.5F;
@@ -107,7 +107,7 @@ public class OpeningScript : MonoBehaviour
 	/// </summary>
 	private void fadeout()
 	{
-		GameObject fadePanel = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WHITE_DELETE"), Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject fadePanel = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WHITE_DELETE"), Vector3.zero, Quaternion.identity);
 		fadePanel.name = "FADE_OUT";
 		fadePanel.transform.SetParent(GameObject.Find("SpecialCanvas").transform, false);
 		// ゲームオブジェクトを削除する
@@ -156,7 +156,7 @@ public class OpeningScript : MonoBehaviour
 		// 画面白抜け
 		if (_nowPage == 9)
 		{
-			GameObject fadePanel = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject fadePanel = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
 			fadePanel.name = "FADE_OUT";
 			fadePanel.transform.SetParent(GameObject.Find("SpecialCanvas").transform, false);
 			fadePanel.GetComponent<Animator>().speed = 0.3F;
@@ -170,7 +170,7 @@ public class OpeningScript : MonoBehaviour
 		// 次のページ展開
 		_nowPage++;
 		// オープニングページプレファブを作成
-		GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/OP/PREFAB_OPENING_PAGE"), Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/OP/PREFAB_OPENING_PAGE"), Vector3.zero, Quaternion.identity);
 		go.name = _nowPage.ToString();
 		go.transform.SetParent(_contentsObj.transform, false);
 		go.transform.SetSiblingIndex(index + 1);

@@ -54,7 +54,7 @@ public class PictureFrameScript : MonoBehaviour {
 		string key_now = GameData.Instance.GetNowPlaceKey();
 		
 		var pre = Resources.Load<GameObject>("Prefabs/"+key_now+"/PREFAB_SET_PICTURE_POPUP");
-		var popup = Instantiate(pre,Vector3.zero,Quaternion.identity)as GameObject;
+		var popup = Instantiate(pre,Vector3.zero,Quaternion.identity);
 		popup.name = "PREFAB_SET_PICTURE_POPUP";
 		popup.transform.SetParent(GameObject.Find("UICanvas").transform,false);
 		
@@ -65,7 +65,7 @@ public class PictureFrameScript : MonoBehaviour {
 		string key_now = GameData.Instance.GetNowPlaceKey();
 		
 		var pre = Resources.Load<GameObject>("Prefabs/"+key_now+"/PREFAB_REMOVE_FRAME_POPUP");
-		var popup = Instantiate(pre,Vector3.zero,Quaternion.identity)as GameObject;
+		var popup = Instantiate(pre,Vector3.zero,Quaternion.identity);
 		popup.name = "PREFAB_REMOVE_FRAME_POPUP";
 		popup.transform.SetParent(GameObject.Find("UICanvas").transform,false);
 		
@@ -76,7 +76,7 @@ public class PictureFrameScript : MonoBehaviour {
 		string key_now = GameData.Instance.GetNowPlaceKey();
 		
 		var pre = Resources.Load<GameObject>("Prefabs/"+key_now+"/PREFAB_REMOVE_PICTURE_POPUP");
-		var popup = Instantiate(pre,Vector3.zero,Quaternion.identity)as GameObject;
+		var popup = Instantiate(pre,Vector3.zero,Quaternion.identity);
 		popup.name = "PREFAB_REMOVE_PICTURE_POPUP";
 		popup.transform.SetParent(GameObject.Find("UICanvas").transform,false);
 		

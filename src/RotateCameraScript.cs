@@ -95,7 +95,7 @@ public class RotateCameraScript : MonoBehaviour {
 			// ここからは幽霊が出現する
 			isGhost = true;
 
-			var handObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_HAND"), Vector3.zero, Quaternion.identity) as GameObject;
+			var handObj = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_HAND"), Vector3.zero, Quaternion.identity);
 			// 生成した手のオブジェクトのParentをUICanvasに
 			handObj.transform.SetParent (GameObject.Find ("UICanvas").transform, false);
 
@@ -113,7 +113,7 @@ public class RotateCameraScript : MonoBehaviour {
 			// ここからは幽霊が出現する
 			isGhost = true;
 
-			var handObj = Instantiate (Resources.Load<GameObject> ("Prefabs/Common/PREFAB_HAND"), Vector3.zero, Quaternion.identity) as GameObject;
+			var handObj = Instantiate (Resources.Load<GameObject> ("Prefabs/Common/PREFAB_HAND"), Vector3.zero, Quaternion.identity);
 			// 生成した手のオブジェクトのParentをUICanvasに
 			handObj.transform.SetParent (GameObject.Find ("UICanvas").transform, false);
 

@@ -6,7 +6,7 @@ public class SkipScript : MonoBehaviour {
 
 	public void OnSkip(){
 		SoundManager.Instance.PlaySE(define.SoundOpenMenu,1.0f);
-		var fadePrefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"),Vector3.zero,Quaternion.identity) as GameObject;
+		var fadePrefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"),Vector3.zero,Quaternion.identity);
 		fadePrefab.name = "FADE_OUT";
 		fadePrefab.transform.SetParent(GameObject.Find("SpecialCanvas").transform,false);
 		GameData.Instance.SceneString = "SCENE_WAREHOUSE_FIRST";

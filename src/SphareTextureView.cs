@@ -103,7 +103,7 @@ public class SphareTextureView : MonoBehaviour {
 			Material[] newMaterial = new Material[2];
 			Material oldmat = materials[0];	
 			newMaterial[1] = oldmat;
-			newMaterial [0] = new Material (this.materialShader as Shader);
+			newMaterial [0] = new Material (this.materialShader);
 
 			//現シーンのマテリアルも変化しないので、こちらもleapでフェードアウトする。
 			newMaterial [0].color = oldmat.color ;

@@ -46,7 +46,7 @@ public class TitleManager : MonoBehaviour
     // フェードイン
     private void FadeIn()
     {
-        GameObject prefab = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
+        GameObject prefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_IN_WHITE"), Vector3.zero, Quaternion.identity);
         prefab.name = "PREFAB_FADE_IN_WHITE";
         // With worldPositionStays set to false, the overlay keeps its own layout values under the
         // canvas instead of its world position.
@@ -56,7 +56,7 @@ public class TitleManager : MonoBehaviour
     // プレファブロード
     private void CreateTitlePrefab()
     {
-        GameObject prefab = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Title/TitlePrefab"), Vector3.zero, Quaternion.identity);
+        GameObject prefab = Instantiate(Resources.Load<GameObject>("Prefabs/Title/TitlePrefab"), Vector3.zero, Quaternion.identity);
         prefab.name = "TitlePrefab";
         prefab.transform.SetParent(GameObject.Find("UICanvas").transform, false);
     }
@@ -66,7 +66,7 @@ public class TitleManager : MonoBehaviour
     {
         // The DUMMY overlay covers the screen for 2.5 seconds, and then EventManager sets up the
         // game and the overlay is destroyed.
-        GameObject prefab = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/DUMMY"), Vector3.zero, Quaternion.identity);
+        GameObject prefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/DUMMY"), Vector3.zero, Quaternion.identity);
         prefab.name = "DUMMY";
         prefab.transform.SetParent(GameObject.Find("UICanvas").transform, false);
         Observable.Timer(System.TimeSpan.FromSeconds(2.5)).Subscribe(_ => {
@@ -81,7 +81,7 @@ public class TitleManager : MonoBehaviour
     // お得なショートカット開始ボタン
     public void DisplayShop()
     {
-        GameObject prefab = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/UI/HintPop"), Vector3.zero, Quaternion.identity);
+        GameObject prefab = Instantiate(Resources.Load<GameObject>("Prefabs/UI/HintPop"), Vector3.zero, Quaternion.identity);
         prefab.transform.SetParent(GameObject.Find("UICanvas").transform, false);
         prefab.name = "HintPop";
     }
@@ -97,7 +97,7 @@ public class TitleManager : MonoBehaviour
         GameData.Instance.InitAllData();
         GameData.Instance.InitFreeMagatamaData();
 
-        GameObject prefab = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WAHITE"), Vector3.zero, Quaternion.identity);
+        GameObject prefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WAHITE"), Vector3.zero, Quaternion.identity);
         prefab.name = "FADE_OUT";
         prefab.transform.SetParent(GameObject.Find("UICanvas").transform, false);
 
@@ -112,7 +112,7 @@ public class TitleManager : MonoBehaviour
         // When LoadSlot fails, an error popup appears and the title stays as it is.
         if(!GameData.Instance.LoadSlot())
         {
-            GameObject prefab = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Title/SaveLoadErrorPop"), Vector3.zero, Quaternion.identity);
+            GameObject prefab = Instantiate(Resources.Load<GameObject>("Prefabs/Title/SaveLoadErrorPop"), Vector3.zero, Quaternion.identity);
             prefab.name = "SaveLoadErrorPop";
             prefab.transform.SetParent(GameObject.Find("UICanvas").transform, false);
         }

@@ -182,7 +182,7 @@ public class TitleScript : MonoBehaviour
 		// Passing false to SetParent makes the popup use this panel's layout instead of keeping
 		// its world position, and the fixed name replaces the "(Clone)" suffix Unity adds on
 		// Instantiate.
-		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/UI/ConfigPop"), Vector3.zero, Quaternion.identity);
+		GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/UI/ConfigPop"), Vector3.zero, Quaternion.identity);
 		go.transform.SetParent(transform, false);
         go.name =  "ConfigPop";
     }
@@ -193,7 +193,7 @@ public class TitleScript : MonoBehaviour
     public void OnNewGame()
     {
         SoundManager.Instance.PlaySE(define.SoundMenuCommon, 1.0f);
-        GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Title/NewGamePop"), Vector3.zero, Quaternion.identity);
+        GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/Title/NewGamePop"), Vector3.zero, Quaternion.identity);
 		go.transform.SetParent(transform, false);
         go.name = "NewGamePop";
    }
@@ -209,13 +209,13 @@ public class TitleScript : MonoBehaviour
         // Purchase state decides whether the load list or the not-purchased popup opens.
         if (GameData.Instance.IsPurchaseAds)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Title/SavedataLoadPop"), Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/Title/SavedataLoadPop"), Vector3.zero, Quaternion.identity);
             go.name = "SavedataLoadPop";
             go.transform.SetParent(transform, false);
         }
         else
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Title/NotPurchaseSavePop"), Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/Title/NotPurchaseSavePop"), Vector3.zero, Quaternion.identity);
             go.name = "NotPurchaseSavePop";
             go.transform.SetParent(transform, false);
         }
@@ -238,7 +238,7 @@ public class TitleScript : MonoBehaviour
     public void OnSNS()
     {
         SoundManager.Instance.PlaySE(define.SoundMenuCommon, 1.0f);
-        GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Title/SNSPop"), Vector3.zero, Quaternion.identity);
+        GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/Title/SNSPop"), Vector3.zero, Quaternion.identity);
 		go.transform.SetParent(transform, false);
         go.name = "SNSPop";
     }
@@ -248,7 +248,7 @@ public class TitleScript : MonoBehaviour
     {
         // The ending goes under SpecialCanvas, not this panel, and Init gets "TITLE" as its first
         // argument along with the ending number.
-        GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/ED/PREFAB_ENDING"), Vector3.zero, Quaternion.identity);
+        GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/ED/PREFAB_ENDING"), Vector3.zero, Quaternion.identity);
         go.name = "PREFAB_ENDING";
         go.transform.SetParent(GameObject.Find("SpecialCanvas").transform, false);
         go.GetComponent<EndingScript>().Init("TITLE", edNo);
@@ -266,7 +266,7 @@ public class TitleScript : MonoBehaviour
     {
         // The white fade is placed on UICanvas, and the ending is built 0.75 s later, while the
         // fade is already running.
-        GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WHITE_DELETE"), Vector3.zero, Quaternion.identity);
+        GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT_WHITE_DELETE"), Vector3.zero, Quaternion.identity);
         go.name = "FADE_OUT";
         go.transform.SetParent(GameObject.Find("UICanvas").transform, false);
 

@@ -92,7 +92,7 @@ public class TouchObjectScript : MonoBehaviour
         if (transform.name.StartsWith("MAGATAMA_"))
         {
             ChangeTouchEvent(false);
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Common/GET_MAGATAMA"), Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/Common/GET_MAGATAMA"), Vector3.zero, Quaternion.identity);
             go.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
             GameData.Instance.SetEventFlg(transform.name);
             GameObject.Find("Manager").GetComponent<EventManager>().GetMagatama();
