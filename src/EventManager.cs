@@ -241,8 +241,6 @@ public class EventManager : MonoBehaviour
 
 		var arg = GlobalObject.getInstance().StringParam;
 
-		GameObject userObj = null;
-
 		if(GameData.Instance.GetNowPlaceKey().Equals("Warehouse")) {
 			if( arg.Equals("Playroom")) {
 				GameObject.Find ("CameraObject").transform.eulerAngles = new Vector3 (0.0f, 200.0f, 0.0f);
@@ -1208,7 +1206,6 @@ public class EventManager : MonoBehaviour
         var nextAngle = Quaternion.Euler(cameraObj.transform.eulerAngles.x,
                             rotate,
                             cameraObj.transform.eulerAngles.z);
-        var preAngle = cameraObj.transform.rotation.y;
 
         cameraObj.transform.rotation = Quaternion.Slerp(
                 cameraObj.transform.rotation,

@@ -61,7 +61,6 @@ public class GimmickAlleyGutterWoodScript : MonoBehaviour
 
 		inputOrder [order] = currentOrder;
 
-		string s = currentOrder.ToString ();
 		GameObject selectObj = this.transform.FindChild ("Image/BTN_"+(order+1).ToString()).gameObject;
 		selectObj.transform.localPosition = new Vector3 (selectObj.transform.localPosition.x, posYList[currentOrder],selectObj.transform.localPosition.z);
 

@@ -128,7 +128,6 @@ public class GimmickBusStopBagOrangeScript : MonoBehaviour
 
 		inputColorOrder [order] = currentOrder;
 
-		string s = currentOrder.ToString ();
 		GameObject selectObj = this.transform.FindChild ("BTN_"+(order+1).ToString()+"/Image").gameObject;
 		// イメージの切り替え
 		Color c = colorMap[(currentOrder+1).ToString ()];

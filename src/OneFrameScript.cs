@@ -4,8 +4,6 @@ using UnityEngine.UI;
 public class OneFrameScript : PictureFrameScript {
 
 	void Start () {
-		var picDic = GameData.Instance.GetPictureDic();
-		
 		SetPictureSprite("1");
 	}
 	
@@ -15,7 +13,6 @@ public class OneFrameScript : PictureFrameScript {
 			return;
 		}
 
-		string key_now = GameData.Instance.GetNowPlaceKey();
 		if(isPicture(GameData.Instance.SetItem)){
 			
 			GameObject prefab = CreateSetingPicturePop();

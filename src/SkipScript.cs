@@ -12,7 +12,7 @@ public class SkipScript : MonoBehaviour {
 		GameData.Instance.SceneString = "SCENE_WAREHOUSE_FIRST";
 		
 
-		IDisposable _effect = Observable.Timer(TimeSpan.FromSeconds(2)).Subscribe(_ => {
+		Observable.Timer(TimeSpan.FromSeconds(2)).Subscribe(_ => {
 			GlobalObject.LoadLevelWithString(define.SceneNameGame,define.SceneOptNewGame);
 		});
 

@@ -204,7 +204,6 @@ public class UIManager : MonoBehaviour {
             var obj = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/UI/ConfigPop"), Vector3.zero, Quaternion.identity);
             obj.transform.SetParent(this.transform, false);
             obj.name = BtnConfig;
-            obj.name = BtnConfig;
             OpenPopup = obj;
         }
     }
