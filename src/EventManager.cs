@@ -933,13 +933,13 @@ public class EventManager : MonoBehaviour
         if (!parentInfo.Equals("UICanvas"))
         {
 
-            if (GameData.Instance.TimeZone.Equals("TIME_ZONE_MORNING"))
+            if (GameData.Instance.TimeZone.Equals(define.TimeZoneMorning))
             {
 
-            } else if (GameData.Instance.TimeZone.Equals("TIME_ZONE_EVENING"))
+            } else if (GameData.Instance.TimeZone.Equals(define.TimeZoneEvening))
             {
                 AddPrefabName = AddPrefabName + "_EVENING";
-            } else if (GameData.Instance.TimeZone.Equals("TIME_ZONE_NIGHT"))
+            } else if (GameData.Instance.TimeZone.Equals(define.TimeZoneNight))
             {
                 AddPrefabName = AddPrefabName + "_NIGHT";
             } else

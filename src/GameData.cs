@@ -446,7 +446,7 @@ public class GameData : MonoBehaviour
 		SceneString = "SCENE_ALLEY_FIRST";
 
 		IsCanTimeZone = false;
-		TimeZone = "TIME_ZONE_MORNING";
+		TimeZone = define.TimeZoneMorning;
 
 		InitFlgData ();
 		InitItemData ();

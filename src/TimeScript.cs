@@ -61,19 +61,19 @@ public class TimeScript : MonoBehaviour
 
 		if (Application.systemLanguage == SystemLanguage.Japanese) {
 			switch (GameData.Instance.TimeZone) {
-			case "TIME_ZONE_MORNING":
+			case define.TimeZoneMorning:
 				returnStr = "※時刻が<color=red>朝から夕方</color>になります";
 				break;
-			case "TIME_ZONE_EVENING":
+			case define.TimeZoneEvening:
 				returnStr = "※時刻が<color=red>夕方から夜</color>になります";
 				break;
 			}
 		} else {
 			switch (GameData.Instance.TimeZone) {
-			case "TIME_ZONE_MORNING":
+			case define.TimeZoneMorning:
 				returnStr = "* Time will change <color=red>from morning to evening</color>";
 				break;
-			case "TIME_ZONE_EVENING":
+			case define.TimeZoneEvening:
 				returnStr = "* Time will change <color=red>from evening to night</color>";
 				break;
 			}
