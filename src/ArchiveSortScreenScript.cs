@@ -374,18 +374,18 @@ public class ArchiveSortScreenScript : MonoBehaviour
 		}
 
 		//	置いてるものが正解と同じ数判定
-		int ctl = 0;
+		int index = 0;
 		int comp = 0;
 		// setList and correctList are walked index by index together, so correctList needs at
 		// least as many entries as setList's three.
 		foreach ( int colorNo in setList )
 		{
 			//	setListに初期値は入らない
-			if( colorNo == correctList[ctl] )
+			if( colorNo == correctList[index] )
 			{
 				comp++;
 			}
-			ctl++;
+			index++;
 		}
 
 		if( items == comp )

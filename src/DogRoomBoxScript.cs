@@ -24,27 +24,27 @@ public class DogRoomBoxScript : MonoBehaviour
 
         // 画像とテキスト上書き
 
-        int strColorNo = 0;
+        int colorNo = 0;
         if (no == 1)
         {
             btn1 = SetBtnNo(btn1);
-            strColorNo = btn1;
+            colorNo = btn1;
         }
         else if (no == 2)
         {
             btn2 = SetBtnNo(btn2);
-            strColorNo = btn2;
+            colorNo = btn2;
         }
         else if (no == 3)
         {
             btn3 = SetBtnNo(btn3);
-            strColorNo = btn3;
+            colorNo = btn3;
         }
 
         GameObject btnObj = this.transform.FindChild("Button" + no).gameObject;
-        SetAtlasSprite.SetSprite(btnObj, "Event/DogroomAtlas2", "dogroom_closet_" + strColorNo.ToString("D2"));
+        SetAtlasSprite.SetSprite(btnObj, "Event/DogroomAtlas2", "dogroom_closet_" + colorNo.ToString("D2"));
 
-        this.transform.FindChild("Text" + no).gameObject.GetComponent<Text>().text = GetColorText(strColorNo);
+        this.transform.FindChild("Text" + no).gameObject.GetComponent<Text>().text = GetColorText(colorNo);
 
         // 正解なら鍵を開け演出
         if (btn1 == 7 && btn2 == 5 && btn3 == 10)

@@ -10,7 +10,7 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
     [SerializeField] Vector3 offset;
 
     [SerializeField] Vector3 startPos;
-    [SerializeField] GimmickHouseFruitsManageScript _gfmng;
+    [SerializeField] GimmickHouseFruitsManageScript _fruitsManager;
     [SerializeField] int _no;
 
     #region "MonoBehaviour"
@@ -39,7 +39,7 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
 
     void Start()
     {
-        this._gfmng = this.transform.parent.gameObject.GetComponent<GimmickHouseFruitsManageScript>();
+        this._fruitsManager = this.transform.parent.gameObject.GetComponent<GimmickHouseFruitsManageScript>();
         camera = GameObject.Find("UICamera").GetComponent<Camera>();
 
         this.startPos = transform.position;
@@ -119,11 +119,11 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
         Vector2 one = new Vector2(-290, 225);
         if (this.transform.localPosition.x >= -320 && this.transform.localPosition.x <= -260)
         {
-            if (this._gfmng.GetUseStatus(0) != 0)
+            if (this._fruitsManager.GetUseStatus(0) != 0)
             {
                 return ret;
             }
-            this._gfmng.SetUseStatus(0, this._no);
+            this._fruitsManager.SetUseStatus(0, this._no);
             this.transform.localPosition = one; ;
             this.transform.FindChild("Image").gameObject.transform.localPosition = new Vector2(0, -10);
             this.transform.FindChild("Image").gameObject.GetComponent<Image>().SetNativeSize();
@@ -134,11 +134,11 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
         Vector2 two = new Vector2(-180, 225);
         if (this.transform.localPosition.x >= -200 && this.transform.localPosition.x <= -150)
         {
-            if (this._gfmng.GetUseStatus(1) != 0)
+            if (this._fruitsManager.GetUseStatus(1) != 0)
             {
                 return ret;
             }
-            this._gfmng.SetUseStatus(1, this._no);
+            this._fruitsManager.SetUseStatus(1, this._no);
             this.transform.localPosition = two;
             this.transform.FindChild("Image").gameObject.transform.localPosition = new Vector2(0, -10);
             this.transform.FindChild("Image").gameObject.GetComponent<Image>().SetNativeSize();
@@ -149,11 +149,11 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
         Vector2 three = new Vector2(-60, 225);
         if (this.transform.localPosition.x >= -80 && this.transform.localPosition.x <= -40)
         {
-            if (this._gfmng.GetUseStatus(2) != 0)
+            if (this._fruitsManager.GetUseStatus(2) != 0)
             {
                 return ret;
             }
-            this._gfmng.SetUseStatus(2, this._no);
+            this._fruitsManager.SetUseStatus(2, this._no);
             this.transform.localPosition = three;
             this.transform.FindChild("Image").gameObject.transform.localPosition = new Vector2(0, -10);
             this.transform.FindChild("Image").gameObject.GetComponent<Image>().SetNativeSize();
@@ -164,11 +164,11 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
         Vector2 four = new Vector2(50, 225);
         if (this.transform.localPosition.x >= 30 && this.transform.localPosition.x <= 70)
         {
-            if (this._gfmng.GetUseStatus(3) != 0)
+            if (this._fruitsManager.GetUseStatus(3) != 0)
             {
                 return ret;
             }
-            this._gfmng.SetUseStatus(3, this._no);
+            this._fruitsManager.SetUseStatus(3, this._no);
             this.transform.localPosition = four;
             this.transform.FindChild("Image").gameObject.transform.localPosition = new Vector2(0, -10);
             this.transform.FindChild("Image").gameObject.GetComponent<Image>().SetNativeSize();
@@ -179,11 +179,11 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
         Vector2 five = new Vector2(170, 225);
         if (this.transform.localPosition.x >= 150 && this.transform.localPosition.x <= 190)
         {
-            if (this._gfmng.GetUseStatus(4) != 0)
+            if (this._fruitsManager.GetUseStatus(4) != 0)
             {
                 return ret;
             }
-            this._gfmng.SetUseStatus(4, this._no);
+            this._fruitsManager.SetUseStatus(4, this._no);
             this.transform.localPosition = five;
             this.transform.FindChild("Image").gameObject.transform.localPosition = new Vector2(0, -10);
             this.transform.FindChild("Image").gameObject.GetComponent<Image>().SetNativeSize();
@@ -194,11 +194,11 @@ public class GimmickHouseFruitsObjectScript : MonoBehaviour
         Vector2 six = new Vector2(280, 225);
         if (this.transform.localPosition.x >= 260 && this.transform.localPosition.x <= 320)
         {
-            if (this._gfmng.GetUseStatus(5) != 0)
+            if (this._fruitsManager.GetUseStatus(5) != 0)
             {
                 return ret;
             }
-            this._gfmng.SetUseStatus(5, this._no);
+            this._fruitsManager.SetUseStatus(5, this._no);
             this.transform.localPosition = six;
             this.transform.FindChild("Image").gameObject.transform.localPosition = new Vector2(0, -10);
             this.transform.FindChild("Image").gameObject.GetComponent<Image>().SetNativeSize();

@@ -82,8 +82,8 @@ public class RoofLastComfirmPopScript : MonoBehaviour
 		// 最終決定音
 		SoundManager.Instance.PlaySE(define.SoundLastDecide);
 
-		var gr = GameObject.Find ("PREFAB_ROOF_LAST_STAGE").gameObject.GetComponent<GimmickRoofLastScript> ();
-		if (0 == gr.selNo) {
+		var roofLast = GameObject.Find ("PREFAB_ROOF_LAST_STAGE").gameObject.GetComponent<GimmickRoofLastScript> ();
+		if (0 == roofLast.selNo) {
 			if (em.SetEvent (eventNameSuccess)) {
 				em.StartEvent ();
 			}

@@ -130,20 +130,20 @@ public class TouchObjectScript : MonoBehaviour
         }
         else
         {
-            // Despite its name, this is true when the current scene is in the list. For example,
+            // True when the current scene is in the list. For example,
             // with the list {"A","B"}, scene "B" enables touch and returns true, while scene "C"
             // disables touch and returns false.
-            bool isNoTouchObj = false;
+            bool isInScene = false;
             for (int i = 0; i < sceneList.Length; i++)
             {
                 if (GameData.Instance.SceneString.Equals(sceneList[i]))
                 {
-                    isNoTouchObj = true;
+                    isInScene = true;
                     break;
                 }
             }
 
-            if (isNoTouchObj)
+            if (isInScene)
             {
                 ChangeTouchEvent(true);
             }
@@ -152,7 +152,7 @@ public class TouchObjectScript : MonoBehaviour
                 ChangeTouchEvent(false);
             }
 
-            return isNoTouchObj;
+            return isInScene;
         }
     }
 
